@@ -1,0 +1,34 @@
+using System.Windows.Forms;
+using Cost.Model;
+using Cost.IDAL;
+using Cost.Factory;
+using Cost.Utility;
+
+namespace Cost.BLL 
+{
+    /// <summary>
+    /// Each call creates a new IHtmlFace from BsnsFactory. The first two calls are keyed by the
+    /// menu's face, the third by a key the caller supplies.
+    /// </summary>
+    public class HtmlFaceDo
+    {
+        public string GetHtml(MenuItemcfg mic)
+        {
+            IHtmlFace obj = BsnsFactory.CreateHtmlFace();
+            string div = obj.GetHtml(mic.face);
+            return div;
+        }
+        public string GetHtmlContent(MenuItemcfg mic)
+        {
+            IHtmlFace obj = BsnsFactory.CreateHtmlFace();
+            string div = obj.GetHtmlContent(mic.face);
+            return div;
+        }
+        public string GetModelHtmlContent(string key)
+        {
+            IHtmlFace obj = BsnsFactory.CreateHtmlFace();
+            string div = obj.GetHtmlModelContent(key);
+            return div;
+        }
+    }
+}
