@@ -37,8 +37,17 @@ namespace Cost.DAL
 
         private static void SetValue(object model, PropertyInfo p, HtmlElement ele)
         {
-            if (!p.CanWrite || !(p.PropertyType.IsValueType || p.PropertyType == typeof(string))) return;
+            if (!p.CanWrite) return;
             string text = ele.GetAttribute("value");
+            if (p.PropertyType.IsClass && p.PropertyType != typeof(string) && XmlDb.KeyOf(p.PropertyType) != null)
+            {
+                // A reference to another record is entered as that record's key.
+                object other = string.IsNullOrEmpty(text) ? null : Activator.CreateInstance(p.PropertyType);
+                if (other != null) XmlDb.KeyOf(p.PropertyType).SetValue(other, XmlDb.FromText(text, XmlDb.KeyOf(p.PropertyType).PropertyType), null);
+                p.SetValue(model, other, null);
+                return;
+            }
+            if (!(p.PropertyType.IsValueType || p.PropertyType == typeof(string))) return;
             if (string.IsNullOrEmpty(text) && XmlDb.KeyOf(model.GetType()) == p) return;
             p.SetValue(model, XmlDb.FromText(text, p.PropertyType), null);
         }

@@ -43,7 +43,8 @@ namespace Cost.DAL
                 for (int i = 0; i < cols.Length; i++)
                 {
                     PropertyInfo p = type.GetProperty(((ViewCol)viewHash[i]).colum);
-                    object value = p == null ? null : p.GetValue(record, null);
+                    // A "check" column holds the row's tick, unticked at first.
+                    object value = p != null ? p.GetValue(record, null) : ((ViewCol)viewHash[i]).distype == "check" ? (object)false : null;
                     grid[r, i] = new SourceGrid.Cells.Cell(XmlDb.ToText(value) == null ? null : (XmlDb.ToText(value) == value as string || value is DateTime || value.GetType().IsClass ? XmlDb.ToText(value) : value));
                     grid[r, i].AddController(controller);
                 }
