@@ -7,54 +7,52 @@ using Cost.Utility;
 namespace Cost.DAL
 {
     /// <summary>
-    /// The project database's actions. The file is read when a session opens and written after each change.
+    /// The project database's actions. Each call is a session of its own (one transaction); with UserOldSession the file stays open until closeSession.
     /// </summary>
     public class ActionTemplate : IActionTemplate
     {
-        private readonly XmlDb _db;
+        private readonly SqliteDb _db;
         private bool _useOldSession;
 
         public ActionTemplate(string file)
         {
-            _db = new XmlDb(file);
+            _db = new SqliteDb(file);
         }
 
         public ActionTemplate() : this(UtilityStore.ProjectDbFile) { }
 
-        public bool UserOldSession { set { _useOldSession = value; } }
+        public bool UserOldSession { set { _useOldSession = _db.Keep = value; } }
 
         public void Save(object entity)
         {
-            foreach (object item in Items(entity)) _db.Insert(item);
-            _db.Commit();
+            _db.Run(() => { foreach (object item in Items(entity)) _db.Insert(item); });
         }
 
         public void SaveOrUpdate(object entity)
         {
-            foreach (object item in Items(entity))
+            _db.Run(() =>
             {
-                if (_db.Exists(item)) _db.Replace(item);
-                else _db.Insert(item);
-            }
-            _db.Commit();
+                foreach (object item in Items(entity))
+                {
+                    if (_db.Exists(item)) _db.Replace(item);
+                    else _db.Insert(item);
+                }
+            });
         }
 
         public void Update(object entity)
         {
-            foreach (object item in Items(entity)) _db.Replace(item);
-            _db.Commit();
+            _db.Run(() => { foreach (object item in Items(entity)) _db.Replace(item); });
         }
 
         public void Delete(object entity)
         {
-            _db.Remove(entity.GetType(), XmlDb.KeyOf(entity.GetType()).GetValue(entity, null));
-            _db.Commit();
+            _db.Remove(entity.GetType(), SqliteDb.KeyOf(entity.GetType()).GetValue(entity, null));
         }
 
         public void Delete(object entity, string keyname, IList ids)
         {
-            foreach (object id in ids) _db.RemoveWhere(entity.GetType().FullName, keyname, XmlDb.ToText(id));
-            _db.Commit();
+            _db.Run(() => { foreach (object id in ids) _db.RemoveWhere(entity.GetType().FullName, keyname, SqliteDb.ToText(id)); });
         }
 
         public object Get(Type type, object id)
@@ -76,8 +74,7 @@ namespace Cost.DAL
 
         public void SonDelete(IList items)
         {
-            foreach (string[] item in items) _db.RemoveWhere(item[0], item[1], item[2]);
-            _db.Commit();
+            _db.Run(() => { foreach (string[] item in items) _db.RemoveWhere(item[0], item[1], item[2]); });
         }
 
         public void closeSession()

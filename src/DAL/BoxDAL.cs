@@ -39,8 +39,8 @@ namespace Cost.DAL
         {
             if (!p.CanWrite || !(p.PropertyType.IsValueType || p.PropertyType == typeof(string))) return;
             string text = ele.GetAttribute("value");
-            if (string.IsNullOrEmpty(text) && XmlDb.KeyOf(model.GetType()) == p) return;
-            p.SetValue(model, XmlDb.FromText(text, p.PropertyType), null);
+            if (string.IsNullOrEmpty(text) && SqliteDb.KeyOf(model.GetType()) == p) return;
+            p.SetValue(model, SqliteDb.FromText(text, p.PropertyType), null);
         }
     }
 
@@ -54,7 +54,7 @@ namespace Cost.DAL
             foreach (PropertyInfo p in entity.GetType().GetProperties())
             {
                 HtmlElement ele = hdoc.All[p.Name];
-                if (ele != null) ele.SetAttribute("value", XmlDb.ToText(p.GetValue(entity, null)) ?? "");
+                if (ele != null) ele.SetAttribute("value", SqliteDb.ToText(p.GetValue(entity, null)) ?? "");
             }
             return entity;
         }
@@ -71,7 +71,7 @@ namespace Cost.DAL
                     if (string.IsNullOrEmpty(eleid)) continue;
                     PropertyInfo p = entity.GetType().GetProperty(eleid.Split('.')[0]);
                     HtmlElement ele = hdoc.GetElementById(eleid);
-                    if (p != null && ele != null) ele.SetAttribute("value", XmlDb.ToText(p.GetValue(entity, null)) ?? "");
+                    if (p != null && ele != null) ele.SetAttribute("value", SqliteDb.ToText(p.GetValue(entity, null)) ?? "");
                 }
             }
             return entities;

@@ -14,7 +14,7 @@ namespace Cost.DAL
     /// <summary>The backup settings, one record in the settings database.</summary>
     public class AutoBakDAL : IAutoBak
     {
-        private readonly XmlDb _db = new XmlDb(UtilityStore.DbFile(ConnEnum.cate));
+        private readonly SqliteDb _db = new SqliteDb(UtilityStore.DbFile(ConnEnum.cate));
 
         public AutoMatismBackUp GetAmbu()
         {
@@ -25,40 +25,41 @@ namespace Cost.DAL
         public void SaveAmbuSetting(AutoMatismBackUp ambu)
         {
             ambu.id = 1;
-            _db.Remove(typeof(AutoMatismBackUp), 1);
-            _db.Insert(ambu);
-            _db.Commit();
+            _db.Run(() => { _db.Remove(typeof(AutoMatismBackUp), 1); _db.Insert(ambu); });
         }
     }
 
     /// <summary>The version table, in the user database: one Dbu record per database name.</summary>
     public class DbuDAL : IDbu
     {
-        private readonly XmlDb _db = new XmlDb(UtilityStore.DbFile(ConnEnum.userconn));
+        private readonly SqliteDb _db = new SqliteDb(UtilityStore.DbFile(ConnEnum.userconn));
 
         public Hashtable GetDbuHash()
         {
             Hashtable hash = new Hashtable();
             foreach (Dbu dbu in _db.All(typeof(Dbu))) hash[dbu.dbu_name] = dbu;
+            // A database never brought up to a version yet has no record: its version is empty.
+            foreach (string name in new[] { "sysuser", "sysetting", "systmpt" })
+                if (!hash.ContainsKey(name)) hash[name] = new Dbu { dbu_name = name, dbu_version = "" };
             return hash;
         }
 
-        /// <summary>Brings the database of the connection up to the version this program expects.</summary>
+        /// <summary>Brings the database of the connection up to the version this program expects: creates its file and tables.</summary>
         public void DataUpdate(Dbu dbu, ConnEnum conn)
         {
-            string file = UtilityStore.DbFile(conn);
-            if (!File.Exists(file)) new XmlDb(file).Commit();
+            new SqliteDb(UtilityStore.DbFile(conn)).CreateTables(conn == ConnEnum.userconn ? new[] { typeof(Dbu), typeof(LoginUser) }
+                : conn == ConnEnum.cate ? new[] { typeof(AutoMatismBackUp) } : new[] { typeof(ProjectInfo) });
             dbu.dbu_version = conn == ConnEnum.userconn ? new LoginUserDAL().uVersion
                 : conn == ConnEnum.cate ? new CostNumberDAL().sVersion : new ProjectDAL().PjVersion;
-            _db.Replace(dbu);
-            _db.Commit();
+            if (_db.Exists(dbu)) _db.Replace(dbu);
+            else _db.Insert(dbu);
         }
     }
 
     /// <summary>Users and their passwords, in the user database.</summary>
     public class LoginUserDAL : ILoginUser
     {
-        private readonly XmlDb _db = new XmlDb(UtilityStore.DbFile(ConnEnum.userconn));
+        private readonly SqliteDb _db = new SqliteDb(UtilityStore.DbFile(ConnEnum.userconn));
 
         public string uVersion { get { return "1.0"; } }
 
@@ -78,7 +79,6 @@ namespace Cost.DAL
                 _db.Replace(user);
             }
             else _db.Insert(user);
-            _db.Commit();
         }
 
         public bool DelLoginUser(string username)
@@ -86,7 +86,6 @@ namespace Cost.DAL
             LoginUser old = _db.All(typeof(LoginUser)).Cast<LoginUser>().FirstOrDefault(u => u.username == username);
             if (old == null) return false;
             _db.Remove(typeof(LoginUser), old.id);
-            _db.Commit();
             return true;
         }
     }
@@ -103,7 +102,7 @@ namespace Cost.DAL
 
         public ProjectInfo GetProjectInfo()
         {
-            IList all = new XmlDb(UtilityStore.DbFile(ConnEnum.templ)).All(typeof(ProjectInfo));
+            IList all = new SqliteDb(UtilityStore.DbFile(ConnEnum.templ)).All(typeof(ProjectInfo));
             return all.Count > 0 ? (ProjectInfo)all[0] : new ProjectInfo();
         }
     }

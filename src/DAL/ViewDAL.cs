@@ -39,12 +39,12 @@ namespace Cost.DAL
             {
                 int r = grid.RowsCount;
                 grid.Rows.Insert(r);
-                objlist[XmlDb.ToText(XmlDb.KeyOf(type).GetValue(record, null))] = record;
+                objlist[SqliteDb.ToText(SqliteDb.KeyOf(type).GetValue(record, null))] = record;
                 for (int i = 0; i < cols.Length; i++)
                 {
                     PropertyInfo p = type.GetProperty(((ViewCol)viewHash[i]).colum);
                     object value = p == null ? null : p.GetValue(record, null);
-                    grid[r, i] = new SourceGrid.Cells.Cell(XmlDb.ToText(value) == null ? null : (XmlDb.ToText(value) == value as string || value is DateTime || value.GetType().IsClass ? XmlDb.ToText(value) : value));
+                    grid[r, i] = new SourceGrid.Cells.Cell(SqliteDb.ToText(value) == null ? null : (SqliteDb.ToText(value) == value as string || value is DateTime || value.GetType().IsClass ? SqliteDb.ToText(value) : value));
                     grid[r, i].AddController(controller);
                 }
             }
@@ -78,7 +78,7 @@ namespace Cost.DAL
                         if (text.Length == 0 && (string)cols[i].Attribute("required") == "true")
                             throw new InvalidDataException("Row " + (r + 1) + ": " + (string)cols[i].Attribute("name") + " is required");
                         PropertyInfo p = type.GetProperty((string)cols[i].Attribute("colum"));
-                        p.SetValue(record, XmlDb.FromText(text, p.PropertyType), null);
+                        p.SetValue(record, SqliteDb.FromText(text, p.PropertyType), null);
                     }
                     records.Add(record);
                 }

@@ -16,6 +16,7 @@ namespace Cost.Utility
         {
             string source = UtilityStore.ProjectDbFile;
             string target = Path.Combine(targetDir, UtilityStore.getDbName() + "_" + burndatename() + Path.GetExtension(source));
+            Mono.Data.Sqlite.SqliteConnection.ClearAllPools(); // no pooled connection keeps the file open while it is copied
             File.Copy(source, target, true);
         }
     }

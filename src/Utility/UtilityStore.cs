@@ -26,13 +26,13 @@ namespace Cost.Utility
         /// <summary>The file of one database.</summary>
         public static string DbFile(Cost.Enum.ConnEnum conn)
         {
-            return Path.Combine(DataDir, "db", conn + ".xml");
+            return Path.Combine(DataDir, "db", conn + ".db");
         }
 
         /// <summary>The file of the project database, which holds the records the forms edit.</summary>
         public static string ProjectDbFile
         {
-            get { return Path.Combine(DataDir, "db", getDbName() + ".xml"); }
+            get { return Path.Combine(DataDir, "db", getDbName() + ".db"); }
         }
 
         public static string getDbName()
