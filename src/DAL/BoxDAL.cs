@@ -39,17 +39,17 @@ namespace Cost.DAL
         {
             if (!p.CanWrite) return;
             string text = ele.GetAttribute("value");
-            if (p.PropertyType.IsClass && p.PropertyType != typeof(string) && XmlDb.KeyOf(p.PropertyType) != null)
+            if (p.PropertyType.IsClass && p.PropertyType != typeof(string) && SqliteDb.KeyOf(p.PropertyType) != null)
             {
                 // A reference to another record is entered as that record's key.
                 object other = string.IsNullOrEmpty(text) ? null : Activator.CreateInstance(p.PropertyType);
-                if (other != null) XmlDb.KeyOf(p.PropertyType).SetValue(other, XmlDb.FromText(text, XmlDb.KeyOf(p.PropertyType).PropertyType), null);
+                if (other != null) SqliteDb.KeyOf(p.PropertyType).SetValue(other, SqliteDb.FromText(text, SqliteDb.KeyOf(p.PropertyType).PropertyType), null);
                 p.SetValue(model, other, null);
                 return;
             }
             if (!(p.PropertyType.IsValueType || p.PropertyType == typeof(string))) return;
-            if (string.IsNullOrEmpty(text) && XmlDb.KeyOf(model.GetType()) == p) return;
-            p.SetValue(model, XmlDb.FromText(text, p.PropertyType), null);
+            if (string.IsNullOrEmpty(text) && SqliteDb.KeyOf(model.GetType()) == p) return;
+            p.SetValue(model, SqliteDb.FromText(text, p.PropertyType), null);
         }
     }
 
@@ -63,7 +63,7 @@ namespace Cost.DAL
             foreach (PropertyInfo p in entity.GetType().GetProperties())
             {
                 HtmlElement ele = hdoc.All[p.Name];
-                if (ele != null) ele.SetAttribute("value", XmlDb.ToText(p.GetValue(entity, null)) ?? "");
+                if (ele != null) ele.SetAttribute("value", SqliteDb.ToText(p.GetValue(entity, null)) ?? "");
             }
             return entity;
         }
@@ -80,7 +80,7 @@ namespace Cost.DAL
                     if (string.IsNullOrEmpty(eleid)) continue;
                     PropertyInfo p = entity.GetType().GetProperty(eleid.Split('.')[0]);
                     HtmlElement ele = hdoc.GetElementById(eleid);
-                    if (p != null && ele != null) ele.SetAttribute("value", XmlDb.ToText(p.GetValue(entity, null)) ?? "");
+                    if (p != null && ele != null) ele.SetAttribute("value", SqliteDb.ToText(p.GetValue(entity, null)) ?? "");
                 }
             }
             return entities;
