@@ -141,7 +141,14 @@ namespace SourceGrid
 
         public Cells.ICell this[int row, int col]
         {
-            get { Cells.ICell c; return _rows[row].Cells.TryGetValue(col, out c) ? c : null; }
+            get
+            {
+                // A position covered by a spanning cell gives that cell.
+                Cells.ICell c;
+                if (_rows[row].Cells.TryGetValue(col, out c)) return c;
+                foreach (var kv in _rows[row].Cells) if (kv.Key < col && kv.Key + kv.Value.ColumnSpan > col) return kv.Value;
+                return null;
+            }
             set
             {
                 if (col >= ColumnsCount) ColumnsCount = col + 1;
