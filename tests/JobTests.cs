@@ -185,6 +185,24 @@ namespace Cost.Tests
         }
 
         [Fact]
+        public void PrintShowsPreviewOfTheTickedColumnsInPlaceOfTheList()
+        {
+            SaveMaterial("钢筋", 1200.5);
+            SaveMaterial("水泥", 300);
+            CostPanel panel;
+            FrmView view = OpenView(out panel);
+            Control page = view.Parent;
+            AnsweringOk(() => Call(view, "btnPrint_Click", null, EventArgs.Empty));
+            PrintPreviewDialog preview = page.Controls.OfType<PrintPreviewDialog>().Single();
+            System.Drawing.Printing.PreviewPrintController pages = new System.Drawing.Printing.PreviewPrintController();
+            preview.Document.PrintController = pages;
+            preview.Document.Print();
+            Assert.Single(pages.GetPreviewPageInfo());
+            preview.Close();
+            Assert.Same(page, view.Parent);
+        }
+
+        [Fact]
         public void ImportWritesTemplateAndSavesFilledRowsRefusingMissingRequired()
         {
             string file = Path.Combine(Dir, "material.xls");
