@@ -128,6 +128,7 @@ namespace Cost.Tests
         public void MainWindowMenuOpensListFormAndSettingsInTabs()
         {
             FrmMain main = new FrmMain();
+            Assert.Equal(UtilityStore.getDbName(), UtilityMainFrm.PjName.Text);
             ToolStripMenuItem father = (ToolStripMenuItem)main.menu.Items["menu_base"];
             Assert.Equal(3, father.DropDownItems.Count);
             father.DropDownItems["menu_materiallist"].PerformClick();

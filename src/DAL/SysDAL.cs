@@ -102,8 +102,13 @@ namespace Cost.DAL
 
         public ProjectInfo GetProjectInfo()
         {
-            IList all = new SqliteDb(UtilityStore.DbFile(ConnEnum.templ)).All(typeof(ProjectInfo));
-            return all.Count > 0 ? (ProjectInfo)all[0] : new ProjectInfo();
+            SqliteDb db = new SqliteDb(UtilityStore.DbFile(ConnEnum.templ));
+            IList all = db.All(typeof(ProjectInfo));
+            if (all.Count > 0) return (ProjectInfo)all[0];
+            // The project gets its lasting id, which names its backup folder, when first opened.
+            ProjectInfo pinfo = new ProjectInfo { pjif_uqid = Guid.NewGuid().ToString("N"), pjif_name = UtilityStore.getDbName() };
+            db.Insert(pinfo);
+            return pinfo;
         }
     }
 
