@@ -741,7 +741,7 @@ namespace Cost.BLL
                 SaveDelSon(gcEle.FirstChild.Children[rowNum].FirstChild);
             }
             AfterDelTotle(gcEle.FirstChild.Children[rowNum]);
-            hdoc.InvokeScript("deletrow", new object[] { gcEle.DomElement, rowNum });
+            hdoc.InvokeScript("deletrow", new object[] { UtilityEle.ScriptArg(gcEle), rowNum });
             // Rows after the deleted one move up one position, so their number spans are rewritten
             // to match. Example: with 10 rows and row 4 deleted, the rows now at indexes 4 to 9
             // get labels 4 to 9. Deleting the last row needs no relabelling.
@@ -900,7 +900,7 @@ namespace Cost.BLL
             IList objlist;
             int count = GetRowCount(hdoc, out objlist);
             CreateTr(dataTab, count);
-            hdoc.InvokeScript("deletbody", new object[] { gcElement.DomElement });
+            hdoc.InvokeScript("deletbody", new object[] { UtilityEle.ScriptArg(gcElement) });
             gcElement.AppendChild(dataTab);
             _multCount = count;
             // Detail records are filled in only after the rows exist, because unboxing writes into
@@ -948,7 +948,7 @@ namespace Cost.BLL
                     {
                         // Columns after the first run the myreplaceTexts script on the new
                         // element, except while _isFatherFirst is set.
-                        hdoc.InvokeScript("myreplaceTexts", new object[] { newEle.DomElement });
+                        hdoc.InvokeScript("myreplaceTexts", new object[] { UtilityEle.ScriptArg(newEle) });
                     }
                     childNum++;
                     newtr.AppendChild(newtd);
@@ -1112,7 +1112,7 @@ namespace Cost.BLL
                     {
                         case "event":
                             string[] arrEvts = keyVal[1].Split(',');
-                            hdoc.InvokeScript("addEvent", new object[] { arrEvts[0], arrEvts[1], newEle.DomElement });
+                            hdoc.InvokeScript("addEvent", new object[] { arrEvts[0], arrEvts[1], UtilityEle.ScriptArg(newEle) });
                             break;
                         case "readonly":
                             newEle.SetAttribute("readonly", "true");
@@ -1386,7 +1386,7 @@ namespace Cost.BLL
             if (btnhash.ContainsKey(eletype))
             {
                 HtmlElement newBasket = btnhash[eletype] as HtmlElement;
-                hdoc.InvokeScript("displayControl", new object[] { newBasket.DomElement });
+                hdoc.InvokeScript("displayControl", new object[] { UtilityEle.ScriptArg(newBasket) });
             }
         }
         /// <summary>
@@ -1401,7 +1401,7 @@ namespace Cost.BLL
             if (btnhash.ContainsKey(eletype))
             {
                 HtmlElement newBasket = btnhash[eletype] as HtmlElement;
-                hdoc.InvokeScript("hiddenControl", new object[] { newBasket.DomElement });
+                hdoc.InvokeScript("hiddenControl", new object[] { UtilityEle.ScriptArg(newBasket) });
             }
         }
         #endregion

@@ -21,6 +21,16 @@ namespace Cost.Utility
         public const string MULTINSERT = "MultInsert";
         public const string CLEAR = "Clear";
 
+        /// <summary>
+        /// The element as a page script takes it: its DOM object. Mono's HtmlElement has no DOM object
+        /// to give (DomElement throws there), so under Mono it is the browser engine's element.
+        /// </summary>
+        public static object ScriptArg(System.Windows.Forms.HtmlElement ele)
+        {
+            System.Reflection.FieldInfo engineElement = typeof(System.Windows.Forms.HtmlElement).GetField("element", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            return engineElement != null ? engineElement.GetValue(ele) : ele.DomElement;
+        }
+
         public static class Events
         {
             public const string MOUSECLICK = "onclick";
