@@ -169,6 +169,66 @@ namespace SourceGrid
             OnSortedRangeRows(e);
         }
 
+        /// <summary>Draws the visible rows and columns as plain text boxes; a spanning cell covers its columns.</summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            int y = 0;
+            for (int r = 0; r < RowsCount && y < Height; r++)
+            {
+                if (!Rows[r].Visible) continue;
+                int x = 0;
+                for (int c = 0; c < ColumnsCount; c++)
+                {
+                    if (!Columns[c].Visible) continue;
+                    Cells.ICell cell = this[r, c];
+                    bool origin = cell != null && _rows[r].Cells.ContainsKey(c);
+                    Rectangle box = new Rectangle(x, y, Columns[c].Width, Rows[r].Height);
+                    if (origin || cell == null) e.Graphics.DrawRectangle(SystemPens.ControlDark, box);
+                    if (origin) TextRenderer.DrawText(e.Graphics, cell.DisplayText, Font, new Rectangle(x, y, 9999, box.Height), ForeColor, TextFormatFlags.VerticalCenter);
+                    x += box.Width;
+                }
+                y += Rows[r].Height;
+            }
+        }
+
+        /// <summary>The cell under a point of the control, as (row, column), or (-1, -1).</summary>
+        private Position PositionAt(Point p)
+        {
+            int y = 0;
+            for (int r = 0; r < RowsCount; r++)
+            {
+                if (!Rows[r].Visible) continue;
+                if (p.Y < (y += Rows[r].Height))
+                {
+                    int x = 0;
+                    for (int c = 0; c < ColumnsCount; c++)
+                        if (Columns[c].Visible && p.X < (x += Columns[c].Width)) return new Position(r, c);
+                    break;
+                }
+            }
+            return new Position(-1, -1);
+        }
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            Position p = PositionAt(e.Location);
+            if (p.Row < FixedRows) return;
+            Selection.SelectRow(p.Row, true);
+            // A tick box cell (a bool value) changes with a click.
+            if (this[p.Row, p.Column] != null && this[p.Row, p.Column].Value is bool) this[p.Row, p.Column].Value = !(bool)this[p.Row, p.Column].Value;
+            PerformClick(p.Row, p.Column);
+            Invalidate();
+        }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            Position p = PositionAt(e.Location);
+            if (p.Row >= FixedRows) PerformDoubleClick(p.Row, p.Column);
+        }
+
         /// <summary>Raises the double-click controllers of a cell, as a mouse double-click does.</summary>
         public void PerformDoubleClick(int row, int col)
         {
