@@ -96,11 +96,6 @@ namespace Cost.BLL
         {
             return value.ToString("#,##0.00", System.Globalization.CultureInfo.InvariantCulture);
         }
-
-        public string GetMoneyFormat(double value)
-        {
-            return GetMoneyFormat((decimal)value);
-        }
     }
 
     /// <summary>
