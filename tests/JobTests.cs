@@ -207,8 +207,7 @@ namespace Cost.Tests
         public void ImportWritesTemplateAndSavesFilledRowsRefusingMissingRequired()
         {
             string file = Path.Combine(Dir, "material.xls");
-            using (FileStream fs = new FileStream(file, FileMode.Create))
-                UtilityHtmlOrXmlFace.GetTemplate("material", fs);
+            UtilityHtmlOrXmlFace.GetTemplate("material", new FileStream(file, FileMode.Create, FileAccess.Write));
             HSSFWorkbook book;
             using (FileStream fs = File.OpenRead(file)) book = new HSSFWorkbook(fs);
             ISheet sheet = book.GetSheetAt(0);

@@ -17,7 +17,7 @@ namespace Cost.Utility
                 .First(v => (string)v.Attribute("name") == viewfrm);
         }
 
-        /// <summary>Writes an .xls sheet whose first row holds the column names; required ones are red.</summary>
+        /// <summary>Writes an .xls sheet whose first row holds the column names; required ones are red. Closes the stream.</summary>
         public static void GetTemplate(string viewfrm, FileStream fs)
         {
             HSSFWorkbook book = new HSSFWorkbook();
@@ -35,7 +35,7 @@ namespace Cost.Utility
                 if ((string)col.Attribute("required") == "true") cell.CellStyle = required;
             }
             book.Write(fs);
-            fs.Flush();
+            fs.Close();
         }
 
         /// <summary>Whether the function group has a diagram page.</summary>
