@@ -107,7 +107,10 @@ namespace Cost.Tests
             doc.All["mat_price.1"].SetAttribute("value", "30");
             Click(doc, "Save");
             Assert.Equal("保存成功", Message(micfg));
-            Assert.Equal(new[] { "砂", "石" }, new ActionTemplate().LoadAll(typeof(Material)).Cast<Material>().Select(m => m.mat_name).OrderByDescending(n => n).ToArray());
+            Material[] saved = new ActionTemplate().LoadAll(typeof(Material)).Cast<Material>().OrderByDescending(m => m.mat_name).ToArray();
+            Assert.Equal(new[] { "砂", "石" }, saved.Select(m => m.mat_name).ToArray());
+            Assert.StartsWith("CL", saved[0].mat_num);
+            Assert.All(saved, m => Assert.Equal(DateTime.Today, m.mat_date));
         }
 
         [Fact]
