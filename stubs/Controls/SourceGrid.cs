@@ -1,7 +1,7 @@
 // Stand-in for the SourceGrid and DevAge grid libraries, which no package registry serves.
 // Only the members this program calls: a grid that keeps its cells in memory, rows and columns
 // with visibility, selection, sorting events, and CSV/HTML/image exporters over the cell values.
-// It draws nothing itself.
+// It draws its cells as plain text boxes, sizing the columns to their text.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -154,6 +154,7 @@ namespace SourceGrid
                 if (col >= ColumnsCount) ColumnsCount = col + 1;
                 if (value == null) _rows[row].Cells.Remove(col);
                 else { _rows[row].Cells[col] = value; value.Bind(this, row, col); }
+                Invalidate();
             }
         }
 
@@ -169,7 +170,38 @@ namespace SourceGrid
             OnSortedRangeRows(e);
         }
 
-        /// <summary>Draws the visible rows and columns as plain text boxes; a spanning cell covers its columns.</summary>
+        /// <summary>Sizes each column to the widest text of its own (unspanned) cells in the visible rows;
+        /// with AutoStretchColumnsToFitWidth, the spare width is shared out over the visible columns.</summary>
+        public override void AutoSizeCells()
+        {
+            int total = 0, shown = 0;
+            for (int c = 0; c < ColumnsCount; c++)
+            {
+                int w = 20;
+                for (int r = 0; r < RowsCount; r++)
+                {
+                    Cells.ICell cell;
+                    if (Rows[r].Visible && _rows[r].Cells.TryGetValue(c, out cell) && cell.ColumnSpan == 1)
+                        w = Math.Max(w, TextRenderer.MeasureText(cell.DisplayText, Font).Width + 8);
+                }
+                Columns[c].Width = w;
+                if (Columns[c].Visible) { total += w; shown++; }
+            }
+            int spare = ClientSize.Width - total;
+            if (AutoStretchColumnsToFitWidth && spare > 0)
+                for (int c = 0; c < ColumnsCount; c++)
+                    if (Columns[c].Visible) { int add = spare / shown--; Columns[c].Width += add; spare -= add; }
+            Invalidate();
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            if (AutoStretchColumnsToFitWidth) AutoSizeCells();
+        }
+
+        /// <summary>Draws the visible rows and columns as plain text boxes; a spanning cell covers its columns
+        /// and each text is clipped to its cell.</summary>
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
@@ -183,10 +215,12 @@ namespace SourceGrid
                     if (!Columns[c].Visible) continue;
                     Cells.ICell cell = this[r, c];
                     bool origin = cell != null && _rows[r].Cells.ContainsKey(c);
-                    Rectangle box = new Rectangle(x, y, Columns[c].Width, Rows[r].Height);
+                    int w = 0;
+                    for (int s = c; s < Math.Min(ColumnsCount, c + (origin ? cell.ColumnSpan : 1)); s++) if (Columns[s].Visible) w += Columns[s].Width;
+                    Rectangle box = new Rectangle(x, y, w, Rows[r].Height);
                     if (origin || cell == null) e.Graphics.DrawRectangle(SystemPens.ControlDark, box);
-                    if (origin) TextRenderer.DrawText(e.Graphics, cell.DisplayText, Font, new Rectangle(x, y, 9999, box.Height), ForeColor, TextFormatFlags.VerticalCenter);
-                    x += box.Width;
+                    if (origin) TextRenderer.DrawText(e.Graphics, cell.DisplayText, Font, box, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+                    x += Columns[c].Width;
                 }
                 y += Rows[r].Height;
             }
@@ -255,10 +289,11 @@ namespace SourceGrid
             {
                 while (_list.Count > n) _list.RemoveAt(_list.Count - 1);
                 while (_list.Count < n) _list.Add(new GridRow());
+                _grid.Invalidate();
             }
             public void Insert(int index) { _list.Insert(index, new GridRow()); Rebind(); }
             public void Remove(int index) { _list.RemoveAt(index); Rebind(); }
-            public void Clear() { _list.Clear(); }
+            public void Clear() { _list.Clear(); _grid.Invalidate(); }
             public int IndexOf(GridRow row) { return _list.IndexOf(row); }
             public override bool IsRowVisible(int row) { return _list[row].Visible; }
             public IEnumerator GetEnumerator() { return _list.GetEnumerator(); }
@@ -281,6 +316,7 @@ namespace SourceGrid
             {
                 for (int r = 0; r < _list.Count; r++)
                     foreach (var kv in _list[r].Cells) kv.Value.Bind(_grid, r, kv.Key);
+                _grid.Invalidate();
             }
         }
 
@@ -325,7 +361,8 @@ namespace SourceGrid.Cells
         public Cell(object value) { Value = value; }
         public Cell(object value, Editors.EditorBase editor) { Value = value; Editor = editor; }
         public Cell(object value, Type type) { Value = value; }
-        public virtual object Value { get; set; }
+        private object _value;
+        public virtual object Value { get { return _value; } set { _value = value; if (Grid != null) Grid.Invalidate(); } }
         public int ColumnSpan { get; set; } = 1;
         public int RowSpan { get; set; } = 1;
         public Views.IView View { get; set; }
