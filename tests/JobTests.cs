@@ -68,9 +68,9 @@ namespace Cost.Tests
         }
 
         /// <summary>A grid view placed in a tab page the way the main window places it, message panel last.</summary>
-        protected static FrmView OpenView(out CostPanel panel)
+        protected static FrmView OpenView(out CostPanel panel, string item = "materiallist")
         {
-            FrmView view = (FrmView)ContentCtr.getControl(Item("materiallist"));
+            FrmView view = (FrmView)ContentCtr.getControl(Item(item));
             Panel page = new Panel();
             view.TopLevel = false;
             page.Controls.Add(view);
@@ -130,7 +130,7 @@ namespace Cost.Tests
             FrmMain main = new FrmMain();
             Assert.Equal(UtilityStore.getDbName(), UtilityMainFrm.PjName.Text);
             ToolStripMenuItem father = (ToolStripMenuItem)main.menu.Items["menu_base"];
-            Assert.Equal(3, father.DropDownItems.Count);
+            Assert.Equal(5, father.DropDownItems.Count);
             father.DropDownItems["menu_materiallist"].PerformClick();
             main.OpenItem("materialsetting");
             main.OpenItem("materialform");

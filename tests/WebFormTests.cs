@@ -88,8 +88,15 @@ namespace Cost.Tests
             Assert.Equal(11.5, ((Material)new ActionTemplate().Get(typeof(Material), steel.id)).mat_price);
             Assert.Equal(2, new ActionTemplate().LoadAll(typeof(Material)).Count);
 
+            doc.All["mat_price"].SetAttribute("value", "12");
+            Click(doc, "Update");
+            Assert.Equal(12.0, ((Material)new ActionTemplate().Get(typeof(Material), steel.id)).mat_price);
+            Assert.Equal(2, new ActionTemplate().LoadAll(typeof(Material)).Count);
+
             Click(doc, "Up");
             Assert.Equal("水泥", doc.All["mat_name"].GetAttribute("value"));
+            Click(doc, "SaveLook");
+            Assert.Same(view, page.Controls[0]);
         }
 
         [Fact]
@@ -111,6 +118,47 @@ namespace Cost.Tests
             Assert.Equal(new[] { "砂", "石" }, saved.Select(m => m.mat_name).ToArray());
             Assert.StartsWith("CL", saved[0].mat_num);
             Assert.All(saved, m => Assert.Equal(DateTime.Today, m.mat_date));
+
+            doc = Loaded(page);
+            Click(doc, "MultInsert");
+            Click(doc, "SingleInsert");
+            doc = Loaded(page);
+            Assert.Null(doc.All["mat_name.1"]);
+            Assert.Equal(6, doc.All["content"].FirstChild.Children.Count);
+        }
+
+        [Fact]
+        public void HeaderAndDetailFormSavesRowsUnderTheHeaderReopensAndDeletesARow()
+        {
+            MenuItemcfg micfg = Item("receiptform");
+            Panel page = Page(ContentCtr.getWebContentCtl(micfg, true), micfg);
+            HtmlDocument doc = Loaded(page);
+            Click(doc, "Save");
+            Assert.Equal("子表没有数据!", Message(micfg));
+            Assert.Empty(new ActionTemplate().LoadAll(typeof(Receipt)));
+
+            doc.All["line_name"].SetAttribute("value", "钢筋");
+            doc.All["line_qty"].SetAttribute("value", "2");
+            doc.All["line_name.1"].SetAttribute("value", "水泥");
+            doc.All["line_price.1"].SetAttribute("value", "300");
+            Click(doc, "Save");
+            Assert.Equal("保存成功", Message(micfg));
+            Receipt saved = (Receipt)new ActionTemplate().LoadAll(typeof(Receipt)).Cast<object>().Single();
+            Assert.StartsWith("RK", saved.rcpt_num);
+            Assert.Equal(new[] { "钢筋", "水泥" }, saved.rcpt_lines.Select(l => l.line_name).ToArray());
+
+            CostPanel panel;
+            FrmView view = OpenView(out panel, "receiptlist");
+            Control list = view.Parent;
+            list.Parent.Show();
+            Field<SourceGrid.Grid>(view, "gridx").PerformDoubleClick(2, 2);
+            doc = Loaded(list);
+            Assert.Equal(new[] { "钢筋", "水泥" }, new[] { "line_name", "line_name.1" }.Select(id => doc.All[id].GetAttribute("value")).ToArray());
+            doc.All["line_name.1"].RaiseEvent("onfocus");
+            Click(doc, "DelRow");
+            Click(doc, "Save");
+            Assert.Equal("保存成功", Message(Item("receiptlist")));
+            Assert.Equal("钢筋", ((Receipt)new ActionTemplate().Get(typeof(Receipt), saved.id)).rcpt_lines.Single().line_name);
         }
 
         [Fact]
