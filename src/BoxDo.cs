@@ -23,7 +23,7 @@ namespace Cost.BLL
     {
         /// <summary>
         /// Creates one model object from the whole document, stores it with Save, and returns the
-        /// box's list in ReturnObj; the session is closed only after Save returns.
+        /// box's list in ReturnObj; the session is closed once Save has run, even if it threw.
         /// </summary>
         public static BoxReturn Boxing(MenuItemcfg micfg,HtmlDocument hdoc)
         {
@@ -40,9 +40,8 @@ namespace Cost.BLL
                 IList list = box.Boxing(hdoc, dataform);
 
                 IActionTemplate act = DBFactory.CreateAction();
-                act.Save(dataform);
-
-                act.closeSession();
+                try { act.Save(dataform); }
+                finally { act.closeSession(); }
 
                 boxReturn.Ok = true;
                 boxReturn.ReturnObj = list;
@@ -74,9 +73,8 @@ namespace Cost.BLL
                 IList list = box.Boxing(hdoc, dataform);
 
                 IActionTemplate act = DBFactory.CreateAction();
-                act.SaveOrUpdate(dataform);
-
-                act.closeSession();
+                try { act.SaveOrUpdate(dataform); }
+                finally { act.closeSession(); }
 
                 boxReturn.Ok = true;
                 boxReturn.ReturnObj = list;
@@ -119,9 +117,8 @@ namespace Cost.BLL
 
                 IActionTemplate act = DBFactory.CreateAction();
                 // The whole list goes to a single Save call, and no ReturnObj is set on success.
-                act.Save(alist);
-
-                act.closeSession();
+                try { act.Save(alist); }
+                finally { act.closeSession(); }
 
                 boxReturn.Ok = true;
                 return boxReturn;
@@ -183,9 +180,8 @@ namespace Cost.BLL
                 }
 
                 IActionTemplate act = DBFactory.CreateAction();
-                act.SaveOrUpdate(alist);
-
-                act.closeSession();
+                try { act.SaveOrUpdate(alist); }
+                finally { act.closeSession(); }
 
                 //把原来newid填回去
                 PropertyInfo pinfo = null;
@@ -240,8 +236,8 @@ namespace Cost.BLL
 
                 IActionTemplate act = null;
                 // The browser's own action object is used when it has one, so the update goes
-                // through the same action as other work on that browser; the session is not closed
-                // here.
+                // through the same action as other work on that browser, and its session is not
+                // closed here; a session made here is closed here.
                 if(wbows.Iact != null)
                 {
                     act = wbows.Iact;
@@ -250,7 +246,8 @@ namespace Cost.BLL
                 {
                     act = DBFactory.CreateAction();
                 }
-                act.Update(dataform);
+                try { act.Update(dataform); }
+                finally { if (wbows.Iact == null) act.closeSession(); }
 
 
                 boxReturn.ReturnObj = list;

@@ -105,7 +105,8 @@ namespace Cost.BLL
         /// </summary>
         private void Init()
         {
-
+            // The parameterless constructor gives no menu item, so there is nothing to bind.
+            if (_micfg == null) return;
             _xeleitem = UtilityItemView.ItemViewCfg.Element(_micfg.assembly);
             getidName(_xeleitem);
             _cdbc = new CellDbClickEvent(_micfg, this,objlist);
@@ -123,7 +124,7 @@ namespace Cost.BLL
 
             // Bind runs only the first time the form becomes visible, not on later show/hide
             // cycles.
-            if (!_isLoaded)
+            if (!_isLoaded && _micfg != null)
             {
                 Bind();
                 _isLoaded = true;
@@ -626,6 +627,7 @@ namespace Cost.BLL
             }
             catch (Exception)
             {
+                daop.closeSession();
                 pnl.SetMsg(false, "删除失败!");
             }
 

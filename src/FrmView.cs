@@ -132,6 +132,8 @@ namespace Cost.BLL {
         /// hooks sorting so selection survives a sort.
         /// </summary>
         private void Init() {
+            // The parameterless constructor gives no menu item, so there is nothing to bind.
+            if (_micfg == null) return;
             _xeleitem = UtilityItemView.ItemViewCfg.Element(_micfg.assembly);
             getidName(_xeleitem);
             _cdbc = new CellDbClickEvent(_micfg, this, this.objlist);
@@ -152,7 +154,7 @@ namespace Cost.BLL {
 
             // Binding waits until the form is first shown; later show/hide cycles keep the
             // existing grid.
-            if (!this._isLoaded) {
+            if (!this._isLoaded && _micfg != null) {
                 Bind();
                 _isLoaded = true;
             }
@@ -623,6 +625,7 @@ namespace Cost.BLL {
                 // grid stays unchanged.
                 Clear(alreaddel);
             } catch (Exception ex) {
+                dao.closeSession();
                 pnl.SetMsg(false, "删除失败!");
             }
         }

@@ -206,9 +206,10 @@ namespace Cost.BLL
             PageSetting(ppvw);
 
             //记录打印总行数；
+            _allrowcount = _gridx.RowsCount - 2;
             foreach (object obj in _queue)
             {
-                // Adds RowsCount - 2 for each grid still left in the queue at this point.
+                // Adds RowsCount - 2 for each grid still left in the queue, after the first grid's.
                 object[] arry = obj as object[];
                 _allrowcount += (arry[0] as Grid).RowsCount - 2;
             }
@@ -389,6 +390,20 @@ namespace Cost.BLL
             this.StrLeftFormat.Trimming = StringTrimming.EllipsisCharacter;
             // Cleared so that DrawFooter recomputes the page total in each print or preview run.
             this.PageCount = "";
+            // Each run, such as printing from the preview after it has drawn its pages, starts at
+            // the first page and, with several grids, at the first grid again.
+            PageNo = 1;
+            CurrentRow = 2;
+            if (multgrid)
+            {
+                foreach (object obj in _queue.ToArray()) dequeuelist.Add(obj);
+                _queue.Clear();
+                foreach (object obj in dequeuelist) _queue.Enqueue(obj);
+                dequeuelist.Clear();
+                _rowcount = 0;
+                queueGrid();
+                gridxwidth();
+            }
         }
 
         /// <summary>
@@ -466,10 +481,12 @@ namespace Cost.BLL
             bool ifPrintTitle = true;  //是否打印标题
             int gridRows = _gridx.RowsCount;                   //表格总行数
             int gridTolecol = _gridx.ColumnsCount;             //表格总列数
-            // Counts hidden rows seen in this call and subtracts them so sequence numbers stay
-            // consecutive: with rows 2, 3 and 5 visible and row 4 hidden, the rows print as 1, 2
-            // and 3.
+            // Counts hidden rows of this grid, those of earlier pages included, and subtracts them
+            // so sequence numbers stay consecutive: with rows 2, 3 and 5 visible and row 4 hidden,
+            // the rows print as 1, 2 and 3.
             int numhidden = 0;
+            for (int h = 2; h < CurrentRow; h++)
+                if (!_gridx.Rows.IsRowVisible(h)) numhidden++;
             for (int i = CurrentRow; i < gridRows; i++)
             {
                 if (!_gridx.Rows.IsRowVisible(i))
@@ -504,7 +521,7 @@ namespace Cost.BLL
                     e.Graphics.DrawRectangle(Pens.Black, new Rectangle(margLeft, margTop, pageusewidth, eachrowheight));
                     string printtitle = _gridx[0, 0].Value.ToString();
                     float titlewidth = (float)e.Graphics.MeasureString(printtitle, new Font(new FontFamily("tahoma"), 12, (FontStyle.Bold))).Width;
-                    RectangleF titlerect = new RectangleF((pageusewidth - titlewidth) / 2, margTop, titlewidth, eachrowheight);
+                    RectangleF titlerect = new RectangleF(margLeft + (pageusewidth - titlewidth) / 2, margTop, titlewidth, eachrowheight);
                     e.Graphics.DrawString(printtitle, new Font(new FontFamily("tahoma"), 12), Brushes.Black, titlerect, StrCenterFormat);
                     margTop += eachrowheight;  //表头行高加到高度
                     //打印列表头
@@ -587,7 +604,7 @@ namespace Cost.BLL
                                         // The text is laid out only in the first column's width,
                                         // except in a merged "合计" cell, where the text rectangle's
                                         // width stays 0.
-                                        if (c == 0 && objstr.ToString() != "合计")
+                                        if (c == 0 && (objstr == null || objstr.ToString() != "合计"))
                                             rectwidth = widthlong;
                                     }
                                 }
@@ -757,6 +774,7 @@ namespace Cost.BLL
                     int colspan = _gridx[rowindex, i].ColumnSpan;
                     if (colspan > 1)
                     {
+                        eachrowwidth = 0;
                         for (int n = 0; n < colspan; n++)
                         {
                             object obj = colwidthhash[i + n];

@@ -172,6 +172,7 @@ namespace Cost.BLL {
 			// _savelook keeps ShowNewBrowser from replacing the browser during Save. The View form
 			// can then open on the record just saved. _saveflag is set only when the save
 			// succeeded.
+			_saveflag = false;
 			_savelook = true;
 			Save(sender, e);
 			_savelook = false;
@@ -238,9 +239,9 @@ namespace Cost.BLL {
 						doInfo = BoxDo.Boxing(new MenuItemcfg() { box = _micfg.box, unbox = _micfg.unbox, modelassembly = _wbb.Document.All["content"].GetAttribute("InitModel"), assembly = _wbb.Document.All["content"].GetAttribute("InitData") },
 							_wbb.Document, alist, idval);
 
-						// The master was already stored. If the details fail, the master is
-						// deleted so no master is left without its details.
-						if (!doInfo.Ok) {//子对象保存失败，主对象持久对象数据库中应删除
+						// A new master was already stored. If its details fail, it is deleted so
+						// no master is left without its details.
+						if (!doInfo.Ok && _wbb.Idobj == null) {//子对象保存失败，主对象持久对象数据库中应删除
 							IActionTemplate iat = DBFactory.CreateAction();
 							iat.Delete(idval);
 							iat.closeSession();
@@ -361,24 +362,28 @@ namespace Cost.BLL {
 					object boxobj = _wbb.objhash[_wbb.Idobj.ToString()];
 					doInfo = BoxDo.Boxing(_micfg, _wbb, boxobj);
 					// Details removed from an existing master are deleted only after the master
-					// has been boxed.
-					DelSon();
+					// has been boxed successfully.
+					if (doInfo.Ok) DelSon();
 				} else {
 					doInfo = BoxDo.Boxing(_micfg, _wbb.Document);
 					HtmlElement content = _wbb.Document.All["content"];
 					string fatherid = content.GetAttribute("fatherid");
 					// For a new master, the first returned object is reloaded by its fatherid
 					// property. The details then attach to a loaded object.
-					object fatherobj = ((IList)doInfo.ReturnObj)[0];
-					object fatherpropertyobj = fatherobj.GetType().GetProperty(fatherid, BindingFlags.Public | BindingFlags.DeclaredOnly | BindingFlags.Instance).GetValue(fatherobj, null);
-					IActionTemplate iat = DBFactory.CreateAction();
-					((IList)doInfo.ReturnObj)[0]=iat.Load(fatherobj.GetType(), fatherpropertyobj);
-					iat.closeSession();
+					if (doInfo.Ok) {
+						object fatherobj = ((IList)doInfo.ReturnObj)[0];
+						object fatherpropertyobj = fatherobj.GetType().GetProperty(fatherid, BindingFlags.Public | BindingFlags.DeclaredOnly | BindingFlags.Instance).GetValue(fatherobj, null);
+						IActionTemplate iat = DBFactory.CreateAction();
+						((IList)doInfo.ReturnObj)[0]=iat.Load(fatherobj.GetType(), fatherpropertyobj);
+						iat.closeSession();
+					}
 				}
 				if (doInfo.Ok) {
 					idval = ((IList)doInfo.ReturnObj)[0];
 					MultSave(idval, alist);
-				} 
+				} else {
+					cpnl.SetMsg(false, doInfo.Message);
+				}
 			} else {
 				cpnl.SetMsg(false, valdo.vlmsg.errmsg);
 			}
@@ -458,6 +463,7 @@ namespace Cost.BLL {
 		private void DelSon() {
 			IActionTemplate iat = DBFactory.CreateAction();
 			iat.SonDelete(DelEleList);
+			iat.closeSession();
 			// The queue is emptied after the delete call so the same ids are not sent twice.
 			DelEleList.Clear();
 		}

@@ -325,6 +325,7 @@ namespace Cost.BLL
         /// </summary>
         private void SaveLook(object sender, EventArgs e)
         {
+            _saveflag = false;
             _savelook = true;
             Save(sender, e);
             _savelook = false;
@@ -444,9 +445,9 @@ namespace Cost.BLL
                     tmi.assembly = _wbb.Document.All["content"].GetAttribute("InitData");
 
                     br = BoxDo.Boxing(tmi, _wbb.Document, alist, idval);
-                    // When boxing the rows fails, idval is deleted through a separate action
-                    // session, and the failure message is still shown below.
-                    if (!br.Ok)
+                    // When boxing the rows of a new header fails, idval is deleted through a
+                    // separate action session, and the failure message is still shown below.
+                    if (!br.Ok && _wbb.Idobj == null)
                     {
                         IActionTemplate action = DBFactory.CreateAction();
                         action.Delete(idval);
@@ -610,7 +611,8 @@ namespace Cost.BLL
             // Header-and-detail save. It validates the header fields, requires at least one detail
             // row with content, and validates and collects the detail rows. It then boxes the
             // header and, on success, passes the first returned object to MultSave as the parent
-            // of the rows. Each failing check returns before anything is boxed.
+            // of the rows, or else shows the failure. Each failing check returns before anything
+            // is boxed.
             ValidateDo vd = new ValidateDo();
             CostPanel cpnl = findPanel();
             if (vd.HtmlVaildate(_wbb.Document, _micfg))
@@ -627,13 +629,13 @@ namespace Cost.BLL
 
                 BoxReturn br = new BoxReturn();
                 object obj = _wbb.Idobj;
-                // For an existing record, the header is boxed against its cached object, and the
-                // detail rows queued by DelRow are then deleted with DelSon.
+                // For an existing record, the header is boxed against its cached object, and once
+                // that succeeds the detail rows queued by DelRow are deleted with DelSon.
                 if (obj != null)
                 {
                     object oldObj = _wbb.objhash[_wbb.Idobj.ToString()];
                     br = BoxDo.Boxing(_micfg, _wbb, oldObj);
-                    DelSon();
+                    if (br.Ok) DelSon();
                 }
                 else
                 {
@@ -647,16 +649,23 @@ namespace Cost.BLL
                     // so MultSave links the rows to the loaded object rather than the boxed one.
                     string fname = gageEle.GetAttribute("fatherid");
                     //不支持复合主键的子表
-                    object objl = ((IList)br.ReturnObj)[0];
-                    object idat = objl.GetType().GetProperty(fname, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public).GetValue(objl, null);
-                    IActionTemplate actemp = DBFactory.CreateAction();
-                    ((IList)br.ReturnObj)[0] = actemp.Load(objl.GetType(), idat);
-                    actemp.closeSession();
+                    if (br.Ok)
+                    {
+                        object objl = ((IList)br.ReturnObj)[0];
+                        object idat = objl.GetType().GetProperty(fname, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public).GetValue(objl, null);
+                        IActionTemplate actemp = DBFactory.CreateAction();
+                        ((IList)br.ReturnObj)[0] = actemp.Load(objl.GetType(), idat);
+                        actemp.closeSession();
+                    }
                 }
                 if (br.Ok)
                 {
                     object idval = ((IList)br.ReturnObj)[0];
                     MultSave(idval, rowAlist);
+                }
+                else
+                {
+                    cpnl.SetMsg(false, br.Message);
                 }
             }
             else
@@ -796,6 +805,7 @@ namespace Cost.BLL
         {
             IActionTemplate actTemplate = DBFactory.CreateAction();
             actTemplate.SonDelete(DelEleList);
+            actTemplate.closeSession();
             DelEleList.Clear();
         }
         /// <summary>

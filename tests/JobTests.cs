@@ -188,8 +188,7 @@ namespace Cost.Tests
         [Fact]
         public void PrintShowsPreviewOfTheTickedColumnsInPlaceOfTheList()
         {
-            SaveMaterial("钢筋", 1200.5);
-            SaveMaterial("水泥", 300);
+            for (int i = 0; i < 40; i++) SaveMaterial("钢筋" + i, 1200.5);
             CostPanel panel;
             FrmView view = OpenView(out panel);
             Control page = view.Parent;
@@ -198,7 +197,10 @@ namespace Cost.Tests
             System.Drawing.Printing.PreviewPrintController pages = new System.Drawing.Printing.PreviewPrintController();
             preview.Document.PrintController = pages;
             preview.Document.Print();
-            Assert.Single(pages.GetPreviewPageInfo());
+            int count = pages.GetPreviewPageInfo().Length;
+            Assert.True(count > 1);
+            preview.Document.Print();
+            Assert.Equal(count, pages.GetPreviewPageInfo().Length);
             preview.Close();
             Assert.Same(page, view.Parent);
         }

@@ -95,6 +95,11 @@ namespace Cost.Tests
 
             Click(doc, "Up");
             Assert.Equal("水泥", doc.All["mat_name"].GetAttribute("value"));
+            doc.All["mat_name"].SetAttribute("value", "");
+            Click(doc, "SaveLook");
+            Assert.Equal("名称不能为空", Message(Item("materiallist")));
+            Assert.NotSame(view, page.Controls[0]);
+            doc.All["mat_name"].SetAttribute("value", "水泥");
             Click(doc, "SaveLook");
             Assert.Same(view, page.Controls[0]);
         }
@@ -141,6 +146,12 @@ namespace Cost.Tests
             doc.All["line_qty"].SetAttribute("value", "2");
             doc.All["line_name.1"].SetAttribute("value", "水泥");
             doc.All["line_price.1"].SetAttribute("value", "300");
+            string today = doc.All["rcpt_date"].GetAttribute("value");
+            doc.All["rcpt_date"].SetAttribute("value", "2026-02-30");
+            Click(doc, "Save");
+            Assert.Contains("DateTime", Message(micfg));
+            Assert.Empty(new ActionTemplate().LoadAll(typeof(Receipt)));
+            doc.All["rcpt_date"].SetAttribute("value", today);
             Click(doc, "Save");
             Assert.Equal("保存成功", Message(micfg));
             Receipt saved = (Receipt)new ActionTemplate().LoadAll(typeof(Receipt)).Cast<object>().Single();
@@ -156,6 +167,11 @@ namespace Cost.Tests
             Assert.Equal(new[] { "钢筋", "水泥" }, new[] { "line_name", "line_name.1" }.Select(id => doc.All[id].GetAttribute("value")).ToArray());
             doc.All["line_name.1"].RaiseEvent("onfocus");
             Click(doc, "DelRow");
+            doc.All["rcpt_date"].SetAttribute("value", "2026-02-30");
+            Click(doc, "Save");
+            Assert.Contains("DateTime", Message(Item("receiptlist")));
+            Assert.Equal(2, ((Receipt)new ActionTemplate().Get(typeof(Receipt), saved.id)).rcpt_lines.Count);
+            doc.All["rcpt_date"].SetAttribute("value", today);
             Click(doc, "Save");
             Assert.Equal("保存成功", Message(Item("receiptlist")));
             Assert.Equal("钢筋", ((Receipt)new ActionTemplate().Get(typeof(Receipt), saved.id)).rcpt_lines.Single().line_name);
