@@ -64,8 +64,8 @@ namespace Cost.BLL {
             this.gridx.Dock = System.Windows.Forms.DockStyle.Fill;
             this.gridx.Location = new System.Drawing.Point(0, 25);
             this.gridx.Name = "gridx";
-            this.gridx.OptimizeMode = (SourceGrid.CellOptimizeMode)1;
-            this.gridx.SelectionMode = (SourceGrid.GridSelectionMode)2;
+            this.gridx.OptimizeMode = SourceGrid.CellOptimizeMode.ForRows;
+            this.gridx.SelectionMode = SourceGrid.GridSelectionMode.Column;
             this.gridx.Size = new System.Drawing.Size(1002, 466);
             this.gridx.TabIndex = 3;
             this.gridx.TabStop = true;
@@ -294,7 +294,7 @@ namespace Cost.BLL {
             // btnImport
             // 
             this.btnImport.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
-            this.btnImport.ImagePosition = (DevComponents.DotNetBar.eImagePosition)1;
+            this.btnImport.ImagePosition = DevComponents.DotNetBar.eImagePosition.Right;
             this.btnImport.Location = new System.Drawing.Point(348, 4);
             this.btnImport.Name = "btnImport";
             this.btnImport.Size = new System.Drawing.Size(77, 18);
@@ -306,7 +306,7 @@ namespace Cost.BLL {
             // buttonX2
             // 
             this.buttonX2.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
-            this.buttonX2.ImagePosition = (DevComponents.DotNetBar.eImagePosition)1;
+            this.buttonX2.ImagePosition = DevComponents.DotNetBar.eImagePosition.Right;
             this.buttonX2.Location = new System.Drawing.Point(8, 4);
             this.buttonX2.Name = "buttonX2";
             this.buttonX2.Size = new System.Drawing.Size(51, 18);

@@ -110,8 +110,8 @@ namespace Cost.BLL
             _xeleitem = UtilityItemView.ItemViewCfg.Element(_micfg.assembly);
             getidName(_xeleitem);
             _cdbc = new CellDbClickEvent(_micfg, this,objlist);
-            ((SourceGrid.GridVirtual)gridx).SortingRangeRows += new SourceGrid.SortRangeRowsEventHandler(gridx_SortingRangeRows);
-            ((SourceGrid.GridVirtual)gridx).SortedRangeRows += new SourceGrid.SortRangeRowsEventHandler(gridx_SortedRangeRows);
+            gridx.SortingRangeRows += new SourceGrid.SortRangeRowsEventHandler(gridx_SortingRangeRows);
+            gridx.SortedRangeRows += new SourceGrid.SortRangeRowsEventHandler(gridx_SortedRangeRows);
             // The import button is shown only for modules that configure viewfrm.
             if (!string.IsNullOrEmpty(_micfg.viewfrm))
                 btnImport.Visible = true;
@@ -141,12 +141,12 @@ namespace Cost.BLL
             // The row selected before sorting was saved in SortingRangeRows. After the sort it is
             // reselected at its new index, so the selection follows the record and not the
             // position.
-            int[] row = ((SourceGrid.GridVirtual)gridx).Selection.GetSelectionRegion().GetRowsIndex();
+            int[] row = gridx.Selection.GetSelectionRegion().GetRowsIndex();
             if (_sortbeforerow != null && row.Length > 0)
             {
                 int aft = gridx.Rows.IndexOf(_sortbeforerow);
-                ((SourceGrid.GridVirtual)gridx).Selection.SelectRow(row[0], false);
-                ((SourceGrid.GridVirtual)gridx).Selection.SelectRow(aft, true);
+                gridx.Selection.SelectRow(row[0], false);
+                gridx.Selection.SelectRow(aft, true);
             }
         }
 
@@ -163,8 +163,8 @@ namespace Cost.BLL
             // The comparer is told the direction before the grid uses it to sort.
             IGridCompare Ccp = e.CellComparer as IGridCompare;
             Ccp.Asc = e.Ascending;
-            int[] a = ((SourceGrid.GridVirtual)gridx).Selection.GetSelectionRegion().GetRowsIndex();
-            if (a.Length > 0) _sortbeforerow = gridx.Rows[a[0]];
+            int[] selrows = gridx.Selection.GetSelectionRegion().GetRowsIndex();
+            if (selrows.Length > 0) _sortbeforerow = gridx.Rows[selrows[0]];
             
         }
 
@@ -176,8 +176,8 @@ namespace Cost.BLL
             // The grid is cut back to one row before the columns are bound. The title row is then
             // inserted above it at index 0, which pushes the header row down to index 1.
             gridx.RowsCount = 1;
-            ((SourceGrid.GridVirtual)gridx).FixedRows = 2;
-            ((SourceGrid.GridVirtual)gridx).FixedColumns = 2;
+            gridx.FixedRows = 2;
+            gridx.FixedColumns = 2;
             _viewHash = BsnsFactory.CreateItemView().BingSourceGrid(
                 _xeleitem.Element("coloumcollection"), _micfg, gridx, _cdbc, objlist);
             // _idposition is the column of the "主键" entry. Delete, Clear and the double-click
@@ -209,9 +209,9 @@ namespace Cost.BLL
             }
             BurnColumnChecked();
 
-            ((SourceGrid.GridVirtual)gridx).AutoStretchColumnsToFitWidth = UtilityItemView.getStretchState(_micfg.assembly);
-            ((SourceGrid.GridVirtual)gridx).AutoSizeCells();
-            checkstretch.Checked = ((SourceGrid.GridVirtual)gridx).AutoStretchColumnsToFitWidth;
+            gridx.AutoStretchColumnsToFitWidth = UtilityItemView.getStretchState(_micfg.assembly);
+            gridx.AutoSizeCells();
+            checkstretch.Checked = gridx.AutoStretchColumnsToFitWidth;
 
         }
 
@@ -224,7 +224,7 @@ namespace Cost.BLL
         {
 
             addTotleRow();
-            ((SourceGrid.GridVirtual)gridx).AutoSizeCells();
+            gridx.AutoSizeCells();
         }
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace Cost.BLL
         {
             // If only the two fixed rows (title and header) exist there is no data to sum, and no
             // totals row is built or refreshed.
-            if (gridx.RowsCount <= ((SourceGrid.GridVirtual)gridx).FixedRows) return;
+            if (gridx.RowsCount <= gridx.FixedRows) return;
             XElement totl = _xeleitem.Element("totlerow");
 
             #region 数据
@@ -249,7 +249,7 @@ namespace Cost.BLL
                 for (int i = 0; i < alidx.Count; i++) //删除不可见的列
                 {
                     int col = alidx[i];
-                    if (!((SourceGrid.ColumnsBase)gridx.Columns).IsColumnVisible(col))
+                    if (!gridx.Columns.IsColumnVisible(col))
                     {
                         alidx.Remove(col);
                         i--;
@@ -329,13 +329,13 @@ namespace Cost.BLL
             // The value is rounded to at most two decimals with trailing zeros dropped, for
             // example 1234.50 becomes "1234.5". Money columns are then re-parsed and passed to the
             // money formatter.
-            string to = val.ToString("0.##");
+            string strval = val.ToString("0.##");
             if (UtilityItemView.getDisType(key, _viewHash) == "money")
             {
-                decimal a = decimal.Parse(to);
-                to = ivs.GetMoneyFormat(a);
+                decimal amount = decimal.Parse(strval);
+                strval = ivs.GetMoneyFormat(amount);
             }
-            return to;
+            return strval;
         }
 
         /// <summary>
@@ -359,11 +359,11 @@ namespace Cost.BLL
                     // screen.
                     if (gridx.Rows.IsRowVisible(i))
                     {
-                        object a = gridx[i, colposition[j]].Value;
+                        object cellvalue = gridx[i, colposition[j]].Value;
                         // Empty cells count as zero. Any other text must parse as a decimal, or
                         // decimal.Parse throws.
-                        if (a == null||a.ToString()=="") a = 0;
-                        tot[j] += decimal.Parse(a.ToString());
+                        if (cellvalue == null||cellvalue.ToString()=="") cellvalue = 0;
+                        tot[j] += decimal.Parse(cellvalue.ToString());
                     }
                 }
             }
@@ -391,10 +391,10 @@ namespace Cost.BLL
         private void InitGridStyle()
         {
             #region M
-            DevAge.Drawing.RectangleBorder rb = ((SourceGrid.GridVirtual)gridx).Selection.Border;
+            DevAge.Drawing.RectangleBorder rb = gridx.Selection.Border;
             rb.SetWidth(0);
-            ((SourceGrid.GridVirtual)gridx).Selection.Border = rb;
-            ((SourceGrid.GridVirtual)gridx).Selection.EnableMultiSelection = false;
+            gridx.Selection.Border = rb;
+            gridx.Selection.EnableMultiSelection = false;
             #endregion
 
            
@@ -452,8 +452,8 @@ namespace Cost.BLL
                     path = Path.Combine(path, title + UtilityFileOpt.burndatename() + ".htm");
                     using (FileStream stream = new FileStream(path, FileMode.Create, FileAccess.Write))
                     {
-                        SourceGrid.Exporter.HTML scvExporter = new SourceGrid.Exporter.HTML((SourceGrid.Exporter.ExportHTMLMode)63, Path.GetTempPath(), "", stream);
-                        scvExporter.Export(new SourceGrid.GridVirtual[] { gridx });
+                        SourceGrid.Exporter.HTML htmlExporter = new SourceGrid.Exporter.HTML((SourceGrid.Exporter.ExportHTMLMode)63, Path.GetTempPath(), "", stream);
+                        htmlExporter.Export(new SourceGrid.GridVirtual[] { gridx });
                         stream.Close();
                     }
                 }
@@ -544,7 +544,7 @@ namespace Cost.BLL
             bool checksignal = false; //有没有勾选删除
             // Data starts after the two fixed rows. Column 0 holds the checkbox value as text, and
             // the totals row is skipped because its text is not a boolean.
-            for (int index = ((SourceGrid.GridVirtual)gridx).FixedRows; index < rcount; index++)
+            for (int index = gridx.FixedRows; index < rcount; index++)
             {
                 string errormsg = "{0}中使用了{1} {2}:{3}的信息,不能删除!";
                 bool del = true; //可以删除的标志
@@ -563,7 +563,7 @@ namespace Cost.BLL
                         // ob holds the entity of the first checked row. Delete uses it together
                         // with the key name and the collected ids.
                         if (ob == null) ob = objlist[idvalue];
-                        ids.Add(idvalue.ToString());
+                        ids.Add(idvalue);
                         alreaddel.Add(index);
                         continue;
                     }
@@ -574,21 +574,21 @@ namespace Cost.BLL
                         // The record is reloaded so its related collections can be read. Any
                         // non-empty collection blocks deletion of this row, and the reason is
                         // added to msg.
-                        object modelname2 = daop.Load(obb.GetType(), idobj);
+                        object loaded = daop.Load(obb.GetType(), idobj);
                         foreach (FkRelation fkre in fkrel)
                         {
-                            object val = modelname2.GetType().GetProperty(fkre.Value, BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance).GetValue(modelname2, null);
+                            object val = loaded.GetType().GetProperty(fkre.Value, BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance).GetValue(loaded, null);
                             if (val != null)
                             {
                                 IList ret = val as IList;
                                 if (ret.Count > 0)
                                 {
                                     int colpos = UtilityItemView.getColPostion(fkre.UseColoum, _viewHash);
-                                    // Row 1 is the header row, so par1 is the column's caption and
-                                    // par2 is this row's value.
-                                    string par1 = gridx[1, colpos].Value.ToString();
-                                    string par2 = gridx[index, colpos].Value == null ? null : gridx[index, colpos].Value.ToString();
-                                    errormsg = string.Format(errormsg, fkre.Text, _micfg.itemtext, par1, par2);
+                                    // Row 1 is the header row, so colcaption is the column's caption and
+                                    // colvalue is this row's value.
+                                    string colcaption = gridx[1, colpos].Value.ToString();
+                                    string colvalue = gridx[index, colpos].Value == null ? null : gridx[index, colpos].Value.ToString();
+                                    errormsg = string.Format(errormsg, fkre.Text, _micfg.itemtext, colcaption, colvalue);
                                     msg.Add(errormsg);
                                     del = false;
                                     break;
@@ -599,7 +599,7 @@ namespace Cost.BLL
                         // rows stay in the grid.
                         if (del)
                         {
-                            ids.Add(idvalue.ToString());
+                            ids.Add(idvalue);
                             alreaddel.Add(index);
                         }
                     }
@@ -641,16 +641,16 @@ namespace Cost.BLL
             // Rows are removed from the highest index to the lowest so that each removal does not
             // shift the indices still waiting to be removed.
             alreaddel.Sort(CompareFactory.ListIntDESC());
-            foreach (int inrcount in alreaddel)
+            foreach (int rowindex in alreaddel)
             {
                 // The id is read before the row is removed, because the row index no longer points
                 // at it afterwards.
-                object id = gridx[inrcount, _idposition].Value;
+                object id = gridx[rowindex, _idposition].Value;
                 objlist.Remove(id.ToString());
-                gridx.Rows.Remove(inrcount);
+                gridx.Rows.Remove(rowindex);
             }
             addTotleRow();
-            ((SourceGrid.GridVirtual)gridx).AutoSizeCells();
+            gridx.AutoSizeCells();
             gridx.Update();
         }
 
@@ -736,7 +736,7 @@ namespace Cost.BLL
         {
             if (e.KeyValue == (int)Keys.Enter)
             {
-                SourceGrid.Position pa = ((SourceGrid.GridVirtual)gridx).Selection.ActivePosition;
+                SourceGrid.Position pa = gridx.Selection.ActivePosition;
                 // No selection (-1,-1) and the title cell (0,0) are ignored. Any other position
                 // replays the double-click action on Enter.
                 if (pa.Column == -1 && pa.Row == -1 || pa.Column == 0 && pa.Row == 0) return;
@@ -769,8 +769,8 @@ namespace Cost.BLL
 
         private void checkstretch_CheckedChanged(object sender, EventArgs e)
         {
-            ((SourceGrid.GridVirtual)gridx).AutoStretchColumnsToFitWidth = checkstretch.Checked;
-            ((SourceGrid.GridVirtual)gridx).AutoSizeCells();
+            gridx.AutoStretchColumnsToFitWidth = checkstretch.Checked;
+            gridx.AutoSizeCells();
 
         }
 
@@ -797,14 +797,14 @@ namespace Cost.BLL
             {
                 for (int i = 2; i < rowcount; i++)
                 {
-                    if (!((SourceGrid.RowsBase)gridx.Rows).IsRowVisible(i))
+                    if (!gridx.Rows.IsRowVisible(i))
                                         gridx.Rows[i].Visible = true;
                 }
             }
             else
             {
-                int type=UtilityItemView.getColPostion(col, _viewHash);
-                ViewCol vcol = (ViewCol)_viewHash[type];
+                int colposition=UtilityItemView.getColPostion(col, _viewHash);
+                ViewCol vcol = (ViewCol)_viewHash[colposition];
                 // The configured column is mapped to its current grid index, because sorting or
                 // layout may have moved the column.
                 int indcol = gridx.Columns.IndexOf(vcol.gdcolumn);
@@ -837,16 +837,15 @@ namespace Cost.BLL
             // The radio list is rebuilt from the visible columns, and the one matching the current
             // label is pre-checked.
             btnsmpsearch.SubItems.Clear();
-            var pa = _viewHash.Keys;
-            foreach (int key in pa)
+            foreach (int key in _viewHash.Keys)
             {
-               ViewCol chlp=(ViewCol)_viewHash[key];
-               if (chlp.gdcolumn.Visible)
+               ViewCol viewcol=(ViewCol)_viewHash[key];
+               if (viewcol.gdcolumn.Visible)
                {
                    DevComponents.DotNetBar.CheckBoxItem ck = new DevComponents.DotNetBar.CheckBoxItem();
                    ck.CheckBoxStyle = DevComponents.DotNetBar.eCheckBoxStyle.RadioButton;
                    ck.CheckedChanged += new DevComponents.DotNetBar.CheckBoxChangeEventHandler(smpscheck_CheckedChanged);
-                   ck.Text = chlp.name;
+                   ck.Text = viewcol.name;
                    if (ck.Text == lblsmpsearch.Text) ck.Checked = true;
                    btnsmpsearch.SubItems.Add(ck);
                }

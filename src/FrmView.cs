@@ -392,11 +392,11 @@ namespace Cost.BLL {
         /// 设置grid表格的样式
         /// </summary>
         private void InitGridStyle() {
-            DevAge.Drawing.RectangleBorder b = gridx.Selection.Border;
+            DevAge.Drawing.RectangleBorder border = gridx.Selection.Border;
             // A zero-width border hides the selection rectangle; multi-selection is turned off so
             // one row is active.
-            b.SetWidth(0);
-            gridx.Selection.Border = b;//设置选择单元格的边框
+            border.SetWidth(0);
+            gridx.Selection.Border = border;//设置选择单元格的边框
             gridx.Selection.EnableMultiSelection = false;
         }
         /// <summary>
@@ -499,8 +499,8 @@ namespace Cost.BLL {
                     Image image = new Image();
                     // Renders the grid's complete range into a bitmap, which is disposed once
                     // saved.
-                    using (Bitmap image1 = image.Export(new SourceGrid.GridVirtual[] { gridx }, new SourceGrid.Range[] { gridx.CompleteRange })) {
-                        image1.Save(path);
+                    using (Bitmap bitmap = image.Export(new SourceGrid.GridVirtual[] { gridx }, new SourceGrid.Range[] { gridx.CompleteRange })) {
+                        bitmap.Save(path);
                     }
                 }
                 OrigingPnl();
@@ -559,13 +559,13 @@ namespace Cost.BLL {
                         alreaddel.Add(i);
                         continue;
                     }
-                    var rebbjldel = objlist[objldel.ToString()];
+                    var record = objlist[objldel.ToString()];
                     if (obj == null) {
-                        obj = rebbjldel;
+                        obj = record;
                     }
                     // The record is loaded through the data layer by its type and id so its
                     // related collections can be inspected.
-                    object r = dao.Load(rebbjldel.GetType(), objldel);
+                    object loaded = dao.Load(record.GetType(), objldel);
                     //是否删除的字符串描述
                     String isdelstr = "{0}中使用了{1} {2}:{3}的信息,不能删除!";
                     bool isdelflag = true;
@@ -574,8 +574,8 @@ namespace Cost.BLL {
                         // Reads the related collection through reflection; the property must be
                         // public, instance and declared on the loaded type itself.
                         object fkdel =
-                             r.GetType().GetProperty(fk.Value, BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance).GetValue(
-                                 r, null);
+                             loaded.GetType().GetProperty(fk.Value, BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance).GetValue(
+                                 loaded, null);
                         if (fkdel != null) {
                             IList il = (IList)fkdel;
                             // A non-empty related collection blocks deletion of this record; the
