@@ -141,12 +141,12 @@ namespace Cost.BLL {
 			}
 			_wbb.Idobj = upObj;
 			object upItem = hash[upObj.ToString()];
-			IActionTemplate action1 = DBFactory.CreateAction();
+			IActionTemplate action = DBFactory.CreateAction();
 			// The id key must parse as an int, or int.Parse throws. The record is reloaded from
 			// the database instead of taken from the cached object.
-			Object obj = action1.Get(upItem.GetType(), int.Parse(upObj.ToString()));
+			Object obj = action.Get(upItem.GetType(), int.Parse(upObj.ToString()));
 			BoxDo.UnBoxing(obj, _micfg, _wbb.Document);
-			action1.closeSession();
+			action.closeSession();
 			OrigingPnl();
 		}
 		void Down(object sender, EventArgs e) {
@@ -162,10 +162,10 @@ namespace Cost.BLL {
 			}
 			_wbb.Idobj = downObj;
 			object downItem = hash[downObj.ToString()];
-			IActionTemplate action1 = DBFactory.CreateAction();
-			Object obj = action1.Get(downItem.GetType(), int.Parse(downObj.ToString()));
+			IActionTemplate action = DBFactory.CreateAction();
+			Object obj = action.Get(downItem.GetType(), int.Parse(downObj.ToString()));
 			BoxDo.UnBoxing(obj, _micfg, _wbb.Document);
-			action1.closeSession();
+			action.closeSession();
 			OrigingPnl();
 		}
 		void SaveLook(object sender, EventArgs e) {
@@ -190,9 +190,8 @@ namespace Cost.BLL {
 				ValidateDo vldo = new ValidateDo();
 				CostPanel cpnl = findPanel();
 				if (vldo.HtmlVaildate(_wbb.Document, _micfg)) {
-					object idval = _wbb.Idobj;
 					BoxReturn doInfo = new BoxReturn();
-					if (idval != null) {
+					if (_wbb.Idobj != null) {
 						object boxobj = _wbb.objhash[_wbb.Idobj.ToString()];
 						doInfo = BoxDo.Boxing(_micfg, _wbb,boxobj);
 					} else {
@@ -211,7 +210,6 @@ namespace Cost.BLL {
 			ValidateDo vldo = new ValidateDo();
 			CostPanel cpnl = findPanel();
 			if (vldo.HtmlVaildate(_wbb.Document, _micfg)) {
-				object idval = _wbb.Idobj;
 				BoxReturn doInfo = new BoxReturn();
 				doInfo = BoxDo.BoxingSaveorUpdate(_micfg, _wbb.Document);
 				SetSaveMessage(doInfo, cpnl);
@@ -391,10 +389,9 @@ namespace Cost.BLL {
 		private void SetSaveMessage(BoxReturn boxr, CostPanel cpnl) {//设置保存信息读取信息或报错信息
 			if (boxr.Ok) {
 				_saveflag = true;
-				object idval = _wbb.Idobj;
 				// After a new record is saved, a fresh blank browser replaces the page and shows
 				// the message. An edited record stays on the page.
-				if (idval == null) {
+				if (_wbb.Idobj == null) {
 					CostPanel infopanel = ShowNewBrowser();
 					infopanel.SetMsg(true, "保存成功");
 				} else {
@@ -470,13 +467,13 @@ namespace Cost.BLL {
 		private void AfterDelTotle(HtmlElement trEle) {//删除行有统计数字，就将其清零再进行删除
 			HtmlElementCollection tdlist = trEle.Children;
 			string colattr;
-			HtmlElement tdele;
+			HtmlElement eleitem;
 			foreach (HtmlElement ele in tdlist) {
 				colattr = ele.GetAttribute("eleid");
-				tdele = ele.Children[colattr];
-				if (tdele != null && tdele.GetAttribute("totle") != "") {
-					tdele.SetAttribute("value", "0");
-					tdele.RaiseEvent("onkeyup");
+				eleitem = ele.Children[colattr];
+				if (eleitem != null && eleitem.GetAttribute("totle") != "") {
+					eleitem.SetAttribute("value", "0");
+					eleitem.RaiseEvent("onkeyup");
 				}
 			}
 		}
@@ -508,13 +505,12 @@ namespace Cost.BLL {
 		void MultInstert(object sender, EventArgs e) {//进行Table的双数据录入转换 //本处转换仅仅连接“信息框”的相关内容
 			_isMult = true;
 			HtmlDocument hdoc = _wbb.Document;
-			DisplayBtn("SingleInsert", hdoc);
-			DisplayBtn("AddRow", hdoc);
-			DisplayBtn("SingleInsert", hdoc);
-			DisplayBtn("DelRow", hdoc);
-			HiddenBtn("MultInsert", hdoc);
+			DisplayBtn(UtilityEle.SINGLEINSERT, hdoc);
+			DisplayBtn(UtilityEle.ADDROW, hdoc);
+			DisplayBtn(UtilityEle.SINGLEINSERT, hdoc);
+			DisplayBtn(UtilityEle.DELROW, hdoc);
+			HiddenBtn(UtilityEle.MULTINSERT, hdoc);
 			
-			HtmlElement multdiv = hdoc.All["multsetting"]; //获得的是元素设置层的元素
 			HtmlElement cpdtdiv = hdoc.All["contentdiv"];//设置容器层
 			cpdtdiv.SetAttribute("className", null);//摧毁其中的原有的className
 			HtmlElement content = hdoc.All["content"];
@@ -642,9 +638,9 @@ namespace Cost.BLL {
 					continue;
 				}
 				if (imagestr != "null") {
-					HtmlElement imgeheden = hdoc.CreateElement("image");
-					imgeheden.SetAttribute("src", "images/" + imagestr);
-					tdele.AppendChild(imgeheden);
+					HtmlElement imgEle = hdoc.CreateElement("image");
+					imgEle.SetAttribute("src", "images/" + imagestr);
+					tdele.AppendChild(imgEle);
 				}
 
 				HtmlElement label = hdoc.CreateElement("label");
@@ -654,9 +650,9 @@ namespace Cost.BLL {
 				// A "*" in a header name is cut from the label and shown as a separate em marker.
 				if (headarr[i].IndexOf('*') != -1) {
 					label.InnerText = headarr[i].Substring(0, headarr[i].IndexOf('*'));
-					HtmlElement span = hdoc.CreateElement("em");
-					span.InnerText = "*";
-					tdele.AppendChild(span);
+					HtmlElement emEle = hdoc.CreateElement("em");
+					emEle.InnerText = "*";
+					tdele.AppendChild(emEle);
 				}
 				HeadEle.AppendChild(tdele);
 			}

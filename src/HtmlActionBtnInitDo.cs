@@ -121,14 +121,14 @@ namespace Cost.BLL
             HtmlElement actele = hdoc.All["actcontrol"];
             if (actele != null)
             {
-                HtmlElementCollection basketElements = actele.GetElementsByTagName("INPUT");
+                HtmlElementCollection inputEles = actele.GetElementsByTagName("INPUT");
 
-                foreach (HtmlElement basket in basketElements)
+                foreach (HtmlElement inputEle in inputEles)
                 {
-                    string val = basket.GetAttribute("InitType");
+                    string val = inputEle.GetAttribute("InitType");
                     if (val == "actbtn")
                     {
-                        ActBtnInit(basket);
+                        ActBtnInit(inputEle);
                     }
                 }
             }
@@ -356,11 +356,10 @@ namespace Cost.BLL
                 CostPanel cpnl = findPanel();
                 if (vd.HtmlVaildate(_wbb.Document, _micfg))
                 {
-                    object idob = _wbb.Idobj;
                     BoxReturn br = new BoxReturn();
                     // An existing record is boxed together with its cached object from objhash, as
                     // an update; a new one is boxed from the document alone.
-                    if (idob != null)
+                    if (_wbb.Idobj != null)
                     {
                         object oldObj = _wbb.objhash[_wbb.Idobj.ToString()];
                         br = BoxDo.Boxing(_micfg, _wbb, oldObj);
@@ -396,7 +395,6 @@ namespace Cost.BLL
             CostPanel cpnl = findPanel();
             if (vd.HtmlVaildate(_wbb.Document, _micfg))
             {
-                object idob = _wbb.Idobj;
                 BoxReturn br = new BoxReturn();
                 br = BoxDo.BoxingSaveorUpdate(_micfg, _wbb.Document);
                 SetSaveMessage(br, cpnl);
@@ -423,12 +421,12 @@ namespace Cost.BLL
             {
                 alist = new ArrayList();
             }
-            bool flag = true;
+            bool isValid = true;
             if (idval == null)
             {
-                flag = MultSaveVaildate(cpnl, vd, alist);
+                isValid = MultSaveVaildate(cpnl, vd, alist);
             }
-            if (flag && alist.Count > 0)
+            if (isValid && alist.Count > 0)
             {
                 BoxReturn br = new BoxReturn();
                 if (idval == null)
@@ -475,7 +473,7 @@ namespace Cost.BLL
             HtmlElement gcEle = hdoc.All["content"];
             HtmlElement gcTableEle = gcEle.FirstChild;
 
-            bool flag = true;
+            bool allValid = true;
             //累积变量，用来表示行数
             int accu = 0;
             foreach (HtmlElement trEle in gcTableEle.Children)
@@ -499,11 +497,11 @@ namespace Cost.BLL
                             if (!valdo.HtmlVaildate(hdoc, eleitem))
                             {
                                 cpnl.SetMsg(false, valdo.vlmsg.errmsg);
-                                flag = false;
+                                allValid = false;
                                 break;
                             }
                         }
-                        if (!flag)
+                        if (!allValid)
                             break;
                         //验证通过的行才保存到内存对象中
                         if (alist != null)
@@ -514,7 +512,7 @@ namespace Cost.BLL
                 }
             }
 
-            return flag;
+            return allValid;
 
         }
         /// <summary>
@@ -524,7 +522,7 @@ namespace Cost.BLL
         {
             // Returns true as soon as one data row has content by MultSaveValidateRowNull's rules.
             // It returns false when the tbody has only the header or every row is empty.
-            bool flag = false;
+            bool hasInput = false;
             HtmlDocument hdoc = _wbb.Document;
             HtmlElement gcEle = hdoc.All["content"];
             HtmlElement gcTableEle = gcEle.FirstChild;
@@ -537,12 +535,12 @@ namespace Cost.BLL
                 }
                 else
                 {
-                    flag = MultSaveValidateRowNull(trEle);
-                    if (flag)
+                    hasInput = MultSaveValidateRowNull(trEle);
+                    if (hasInput)
                         break;
                 }
             }
-            return flag;
+            return hasInput;
         }
 
         /// <summary>
@@ -554,7 +552,7 @@ namespace Cost.BLL
         /// </summary>
         private bool MultSaveValidateRowNull(HtmlElement trEle)
         {
-            bool flag = false;
+            bool hasInput = false;
             foreach (HtmlElement tdEle in trEle.Children)
             {
                 string eleid = tdEle.GetAttribute("eleid");
@@ -576,14 +574,14 @@ namespace Cost.BLL
                         }
                         else
                         {
-                            flag = true;
+                            hasInput = true;
                             break;
                         }
 
                     }
                     if ((iettype != "burnnum") && (iettype != "dateform"))
                     {
-                        flag = true;
+                        hasInput = true;
                         break;
                     }
                     else
@@ -594,14 +592,14 @@ namespace Cost.BLL
 
                             if (defVal == "")
                             {
-                                flag = true;
+                                hasInput = true;
                                 break;
                             }
                         }
                     }
                 }
             }
-            return flag;
+            return hasInput;
         }
         /// <summary>
         /// 当存在主子表时保存
@@ -628,10 +626,9 @@ namespace Cost.BLL
                     return;
 
                 BoxReturn br = new BoxReturn();
-                object obj = _wbb.Idobj;
                 // For an existing record, the header is boxed against its cached object, and once
                 // that succeeds the detail rows queued by DelRow are deleted with DelSon.
-                if (obj != null)
+                if (_wbb.Idobj != null)
                 {
                     object oldObj = _wbb.objhash[_wbb.Idobj.ToString()];
                     br = BoxDo.Boxing(_micfg, _wbb, oldObj);
@@ -643,18 +640,18 @@ namespace Cost.BLL
                     br = BoxDo.Boxing(_micfg, _wbb.Document);
                     //主子表的子表保存时，先要设置外键的数据
 
-                    HtmlElement gageEle = _wbb.Document.All["content"];
+                    HtmlElement contentEle = _wbb.Document.All["content"];
                     // For a new header, fatherid names the property that holds its key. The key is
                     // read from the first returned object, and the object is reloaded by that key,
                     // so MultSave links the rows to the loaded object rather than the boxed one.
-                    string fname = gageEle.GetAttribute("fatherid");
+                    string fname = contentEle.GetAttribute("fatherid");
                     //不支持复合主键的子表
                     if (br.Ok)
                     {
-                        object objl = ((IList)br.ReturnObj)[0];
-                        object idat = objl.GetType().GetProperty(fname, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public).GetValue(objl, null);
+                        object fatherObj = ((IList)br.ReturnObj)[0];
+                        object fatherKey = fatherObj.GetType().GetProperty(fname, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public).GetValue(fatherObj, null);
                         IActionTemplate actemp = DBFactory.CreateAction();
-                        ((IList)br.ReturnObj)[0] = actemp.Load(objl.GetType(), idat);
+                        ((IList)br.ReturnObj)[0] = actemp.Load(fatherObj.GetType(), fatherKey);
                         actemp.closeSession();
                     }
                 }
@@ -686,8 +683,7 @@ namespace Cost.BLL
             if (br.Ok)
             {
                 _saveflag = true;
-                object idob = _wbb.Idobj;
-                if (idob == null)
+                if (_wbb.Idobj == null)
                 {
 
                     CostPanel cstpnl = ShowNewBrowser();
@@ -792,8 +788,8 @@ namespace Cost.BLL
                 {
                     eleid = eleid.Substring(0, ix);
                 }
-                string[] arrType = { sonClass, eleid, djh };
-                DelEleList.Add(arrType);
+                string[] delEntry = { sonClass, eleid, djh };
+                DelEleList.Add(delEntry);
             }
         }
 
@@ -890,12 +886,11 @@ namespace Cost.BLL
             _isMult = true;
 
             HtmlDocument hdoc = _wbb.Document;
-            DisplayBtn("SingleInsert", hdoc);
-            DisplayBtn("AddRow", hdoc);
-            DisplayBtn("SingleInsert", hdoc);
-            DisplayBtn("DelRow", hdoc);
-            HiddenBtn("MultInsert", hdoc);
-            HtmlElement multset = hdoc.All["multsetting"];
+            DisplayBtn(UtilityEle.SINGLEINSERT, hdoc);
+            DisplayBtn(UtilityEle.ADDROW, hdoc);
+            DisplayBtn(UtilityEle.SINGLEINSERT, hdoc);
+            DisplayBtn(UtilityEle.DELROW, hdoc);
+            HiddenBtn(UtilityEle.MULTINSERT, hdoc);
             HtmlElement contentdiv = hdoc.All["contentdiv"];
             //取消滚动条
             contentdiv.SetAttribute("className", null);
@@ -975,12 +970,12 @@ namespace Cost.BLL
             // column is updated on every focus. The row highlight changes only when focus moves to
             // another row, and the row is taken from the number span in the first cell.
             HtmlElement eleitem = sender as HtmlElement;
-            HtmlElement eleTr = eleitem.Parent;
-            HtmlElement eletb = eleTr.Parent;
-            string idex = eleTr.GetAttribute("col");
+            HtmlElement tdEle = eleitem.Parent;
+            HtmlElement trEle = tdEle.Parent;
+            string idex = tdEle.GetAttribute("col");
             _selCell[1] = int.Parse(idex);
 
-            string rowIndex = eletb.FirstChild.Children[1].InnerText;
+            string rowIndex = trEle.FirstChild.Children[1].InnerText;
             //这两个判断用来单元格处在同一行
             if (rowIndex == _selCell[0].ToString())
                 return;
@@ -988,11 +983,11 @@ namespace Cost.BLL
 
             // Highlights the new row's first cell and clears the highlight on the previous row,
             // found by its tbody index in _preRowIndex.
-            eletb.FirstChild.Style = "background-color:#B7B7B7";
+            trEle.FirstChild.Style = "background-color:#B7B7B7";
             if (_preRowIndex != -1)
             {
-                HtmlElement hel1 = eletb.Parent.Children[_preRowIndex].FirstChild;
-                hel1.Style = "";
+                HtmlElement preTdEle = trEle.Parent.Children[_preRowIndex].FirstChild;
+                preTdEle.Style = "";
             }
             _preRowIndex = _selCell[0];
         }
@@ -1257,10 +1252,10 @@ namespace Cost.BLL
         {
             // If the page has a tdsum element, its riseeventid names the element whose onkeyup is
             // raised.
-            HtmlElement toteleM = hdoc.All["tdsum"];
-            if (toteleM != null)
+            HtmlElement sumEle = hdoc.All["tdsum"];
+            if (sumEle != null)
             {
-                string eventId = toteleM.GetAttribute("riseeventid");
+                string eventId = sumEle.GetAttribute("riseeventid");
                 hdoc.All[eventId].RaiseEvent("onkeyup");
             }
         }
@@ -1395,8 +1390,8 @@ namespace Cost.BLL
             // type does nothing.
             if (btnhash.ContainsKey(eletype))
             {
-                HtmlElement newBasket = btnhash[eletype] as HtmlElement;
-                hdoc.InvokeScript("displayControl", new object[] { UtilityEle.ScriptArg(newBasket) });
+                HtmlElement btnEle = btnhash[eletype] as HtmlElement;
+                hdoc.InvokeScript("displayControl", new object[] { UtilityEle.ScriptArg(btnEle) });
             }
         }
         /// <summary>
@@ -1410,8 +1405,8 @@ namespace Cost.BLL
             // type does nothing.
             if (btnhash.ContainsKey(eletype))
             {
-                HtmlElement newBasket = btnhash[eletype] as HtmlElement;
-                hdoc.InvokeScript("hiddenControl", new object[] { UtilityEle.ScriptArg(newBasket) });
+                HtmlElement btnEle = btnhash[eletype] as HtmlElement;
+                hdoc.InvokeScript("hiddenControl", new object[] { UtilityEle.ScriptArg(btnEle) });
             }
         }
         #endregion
