@@ -56,19 +56,18 @@ namespace Cost.BLL
             // The record type is resolved by name from the menu configuration's model assembly, so
             // the form's fields are bound against that type rather than a fixed class.
             Type t = Assembly.Load(_micfg.modelassembly).GetType(_micfg.assembly);
-            CostWebBrowser T = this;
-            HtmlElementInitDo.HtmlElementInit(T, t, IsNavigate);
-            HtmlActionBtnInitDo haibid = new HtmlActionBtnInitDo(_micfg, T);
+            HtmlElementInitDo.HtmlElementInit(this, t, IsNavigate);
+            HtmlActionBtnInitDo haibid = new HtmlActionBtnInitDo(_micfg, this);
 
 
 
             // The parent lookup runs only for an existing record (not navigate mode) and only on
             // pages that contain a "father" element.
-            if (!IsNavigate && T.Document.All["father"] != null)
+            if (!IsNavigate && this.Document.All["father"] != null)
             {
                 // The "son" attribute names the property copied from the stored record into the
                 // in-memory record that is shown on the page.
-                string fathername = T.Document.All["father"].GetAttribute("son");
+                string fathername = this.Document.All["father"].GetAttribute("son");
                 Object sonobj = objhash[Idobj.ToString()];
                 // Iact is assigned at the end of this block, so the database load and copy run
                 // only once per browser. Later reloads keep whatever is in the in-memory record.
@@ -87,7 +86,7 @@ namespace Cost.BLL
             // The buttons are wired after the parent value is copied, and the page is filled last,
             // so the form shows the copied value.
             haibid.HtmlActionBtnInit();//初始化动作元素
-            if (!IsNavigate) BoxDo.UnBoxing(this.objhash[Idobj.ToString()], _micfg, T.Document);//拆箱数据到文档
+            if (!IsNavigate) BoxDo.UnBoxing(this.objhash[Idobj.ToString()], _micfg, this.Document);//拆箱数据到文档
         }
 
     }

@@ -53,10 +53,10 @@ namespace Cost.BLL
         /// </summary>
         private Queue _queue;
         /// <summary>
-        /// Holds the count of visible columns set by gridxwidth, not a width; both PrintPage
+        /// Holds the count of visible columns set by gridxwidth; both PrintPage
         /// handlers divide the usable width by it.
         /// </summary>
-        private int visiblycolwidth;//记录fix每一列宽度之和
+        private int visiblecolcount;
         /// <summary>
         /// Sum of all column widths, hidden ones included; PageSetting switches to landscape when
         /// it exceeds 727.
@@ -234,7 +234,7 @@ namespace Cost.BLL
 
             foreach (int i in _colList)
             {
-                (_gridx.Columns[i] as ColumnInfo).Visible = true;
+                _gridx.Columns[i].Visible = true;
             }
             SetLastRow(_gridx, _totlecol);
             Control ctl = sender as Control;
@@ -264,7 +264,7 @@ namespace Cost.BLL
                 int[] x = arr[2] as int[];
                 foreach (int i in col)
                 {
-                    (g.Columns[i] as ColumnInfo).Visible = true;
+                    g.Columns[i].Visible = true;
                 }
                 SetLastRow(g, x);
 
@@ -421,7 +421,7 @@ namespace Cost.BLL
             int pageusewidth = e.MarginBounds.Width;  //每一页打印使用的宽度(即页面的打印可用宽)
             // Integer division by the visible column count; a grid with no visible column makes
             // this throw DivideByZeroException.
-            int avgcolumwidth = pageusewidth / visiblycolwidth; //每一列被平均打印可用宽度
+            int avgcolumwidth = pageusewidth / visiblecolcount; //每一列被平均打印可用宽度
             int pageuseheight = e.MarginBounds.Height;  //每一页打印使用的高度(即页面的打印可用高)
             MyPrintMethod(margTop, margLeft, pageusewidth, avgcolumwidth, pageuseheight, e);  //打印
         }
@@ -436,23 +436,23 @@ namespace Cost.BLL
             int margTop = e.MarginBounds.Top;
             int margLeft = e.MarginBounds.Left;
             int pageusewidth = e.MarginBounds.Width;  //每一页打印使用的宽度(即页面的打印可用宽)
-            int avgcolumwidth = pageusewidth / visiblycolwidth; //每一列被平均打印可用宽度
+            int avgcolumwidth = pageusewidth / visiblecolcount; //每一列被平均打印可用宽度
             int pageuseheight = e.MarginBounds.Height;  //每一页打印使用的高度(即页面的打印可用高)
-            int gcree=0;
+            int gridbottom=0;
             // Several grids can share one page. MyPrintMethod returns -1 once the page is
             // finished, whether full or at the end of the document. Otherwise it returns the y
             // position where a grid ended, and the next grid starts 30 units lower with its column
             // ratios recomputed.
             while (true)
             {
-                gcree=MyPrintMethod(margTop, margLeft, pageusewidth, avgcolumwidth, pageuseheight, e);  //打印
-                if (gcree == -1)
+                gridbottom=MyPrintMethod(margTop, margLeft, pageusewidth, avgcolumwidth, pageuseheight, e);  //打印
+                if (gridbottom == -1)
                 {
                     return;
                 }
                 else
                 {
-                    margTop = gcree;
+                    margTop = gridbottom;
                     margTop += 30;//新起grid 的y坐标
                     gridxwidth();//当有新的grid打印时获取新的grid的列宽比列
                 }
@@ -520,7 +520,7 @@ namespace Cost.BLL
                     // 0).
                     e.Graphics.DrawRectangle(Pens.Black, new Rectangle(margLeft, margTop, pageusewidth, eachrowheight));
                     string printtitle = _gridx[0, 0].Value.ToString();
-                    float titlewidth = (float)e.Graphics.MeasureString(printtitle, new Font(new FontFamily("tahoma"), 12, (FontStyle.Bold))).Width;
+                    float titlewidth = e.Graphics.MeasureString(printtitle, new Font(new FontFamily("tahoma"), 12, (FontStyle.Bold))).Width;
                     RectangleF titlerect = new RectangleF(margLeft + (pageusewidth - titlewidth) / 2, margTop, titlewidth, eachrowheight);
                     e.Graphics.DrawString(printtitle, new Font(new FontFamily("tahoma"), 12), Brushes.Black, titlerect, StrCenterFormat);
                     margTop += eachrowheight;  //表头行高加到高度
@@ -819,8 +819,8 @@ namespace Cost.BLL
                     // to the right margin.
                     if (i == colcount - 1)
                         eachrowwidth = pageusewidth - margLeft + e.MarginBounds.Left;
-                    float temprect = e.Graphics.MeasureString(printstr, new Font(new FontFamily("tahoma"), 12), eachrowwidth).Height;
-                    if (temprect > eachrowheight) eachrowheight = temprect;
+                    float textheight = e.Graphics.MeasureString(printstr, new Font(new FontFamily("tahoma"), 12), eachrowwidth).Height;
+                    if (textheight > eachrowheight) eachrowheight = textheight;
                     margLeft += eachrowwidth;
                 }
             }
@@ -893,7 +893,7 @@ namespace Cost.BLL
 
             }
             allcolwidth = wd[0];
-            visiblycolwidth = wd[1];
+            visiblecolcount = wd[1];
             for (int i = 0; i < colcount; i++)
             {
                 if (_gridx.Columns.IsColumnVisible(i))

@@ -71,13 +71,13 @@ namespace Cost.BLL
             IList ilist = new ArrayList();
             // The tabs are copied to a separate list first, so the removal loop does not enumerate
             // the collection it changes.
-            foreach (TabItem xx in tabc)
+            foreach (TabItem tab in tabc)
             {
-                ilist.Add(xx);
+                ilist.Add(tab);
             }
-            foreach (TabItem xx in ilist)
+            foreach (TabItem tab in ilist)
             {
-                tabc.Remove(xx);
+                tabc.Remove(tab);
                 tabControl.Refresh();
             }
             int i = tabControl.Controls.Count;
