@@ -42,10 +42,10 @@ namespace Cost.BLL.frm
             // down.
             int selectrow = ((SourceGrid.CellContext)sender).CellRange.Start.Row;
             string assembly = grid3[selectrow, grid3.ColumnsCount - 1].Value.ToString();
-            string namesp = grid3[selectrow, 1].Value.ToString();
+            string valuePrimaryKey = grid3[selectrow, 1].Value.ToString();
 
-            Hashtable assmb = (Hashtable)typehash[assembly];
-            object obj = assmb[namesp];
+            Hashtable modelhash = (Hashtable)typehash[assembly];
+            object obj = modelhash[valuePrimaryKey];
             MenuItemcfg mc = new MenuItemcfg();
             mc.assembly = assembly;
             // When the stored object's type derives from something other than Object, the base
@@ -59,14 +59,14 @@ namespace Cost.BLL.frm
             UtilityMenuCfg.getItemText(mc);
 
             CostWebBrowser webctl = (CostWebBrowser)ContentCtr.getWebContentCtl(mc, false);
-            webctl.Idobj =namesp;
-            IActionTemplate _iact = DBFactory.CreateAction();
+            webctl.Idobj =valuePrimaryKey;
+            IActionTemplate iact = DBFactory.CreateAction();
             // temphash is cleared first so the detail view receives exactly one entry, keyed by
             // the id string.
             temphash.Clear();
-            object mobj = _iact.Load(typ, int.Parse(namesp));
-            temphash.Add(namesp,mobj);
-            webctl.Iact = _iact;
+            object mobj = iact.Load(typ, int.Parse(valuePrimaryKey));
+            temphash.Add(valuePrimaryKey,mobj);
+            webctl.Iact = iact;
             webctl.objhash = temphash;
             UtilityFaceForm.controlfrm = webctl;
             UtilityFaceForm.IsSelectNew = true;
@@ -187,8 +187,7 @@ namespace Cost.BLL.frm
         /// </summary>
         protected CostPanel findPanel(Control ctl)
         {
-            Control pnl = ctl.Controls[ctl.Controls.Count - 1];
-            return (CostPanel)pnl;
+            return (CostPanel)ctl.Controls[ctl.Controls.Count - 1];
         }
         #endregion
 
@@ -197,8 +196,7 @@ namespace Cost.BLL.frm
         {
             // The print settings dialog fills this queue with the grids chosen for printing.
             Queue Gq = new Queue();
-            SourceGrid.Grid[] grs=new SourceGrid.Grid[]{grid1,grid2,grid3};
-            StatPrintSetting sps = new StatPrintSetting(Gq,grs);
+            StatPrintSetting sps = new StatPrintSetting(Gq,new SourceGrid.Grid[]{grid1,grid2,grid3});
           
             if (sps.ShowDialog() == DialogResult.OK)
             {
@@ -331,8 +329,7 @@ namespace Cost.BLL.frm
         }
         void OrigingPnl()
         {
-            CostPanel cpfrom = findPanel(this.Parent);
-            cpfrom.SetMsg(true, "信息版");
+            findPanel(this.Parent).SetMsg(true, "信息版");
         }
     }
 }

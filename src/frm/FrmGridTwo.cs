@@ -74,8 +74,7 @@ namespace Cost.BLL.frm
         /// type throws InvalidCastException.
         /// </summary>
         protected CostPanel findPanel(Control ctl) { 
-           Control ctrx=ctl.Controls[ctl.Controls.Count-1];
-           return (CostPanel)ctrx;
+           return (CostPanel)ctl.Controls[ctl.Controls.Count-1];
         }
       /// <summary>
       /// 排序结束事件
@@ -90,11 +89,11 @@ namespace Cost.BLL.frm
             {
               // Rows are reordered by the sort, so the remembered row object is looked up again to
               // get its new index.
-              int xx=gridvl.Rows.IndexOf(_sortbeforerow);
+              int curindex=gridvl.Rows.IndexOf(_sortbeforerow);
               // Clear the old index first, because it now points at a different row. Then select
               // the remembered row at its new position.
               gridvl.Selection.SelectRow(rowindexarr[0],false);
-              gridvl.Selection.SelectRow(xx,true);
+              gridvl.Selection.SelectRow(curindex,true);
             }
         }
       /// <summary>
@@ -129,8 +128,8 @@ namespace Cost.BLL.frm
             Hashtable mdhashx = (Hashtable)typehash[assemblystr];
             Object bom =  mdhashx[valuePrimaryKey];
             CostWebBrowser ctlx;
-            MenuItemcfg itemtest = new MenuItemcfg();
-            itemtest.assembly = assemblystr;
+            MenuItemcfg micfg = new MenuItemcfg();
+            micfg.assembly = assemblystr;
             System.Type type = bom.GetType();
             // Go up one level when the model type derives from a class other than Object, so the
             // menu configuration and Load use the parent type.
@@ -140,23 +139,23 @@ namespace Cost.BLL.frm
                 type = type.BaseType;
             }
            
-            itemtest.modelassembly = type.Namespace;
-            UtilityMenuCfg.getItemText(itemtest);
-            ctlx =(CostWebBrowser)ContentCtr.getWebContentCtl(itemtest,false);
+            micfg.modelassembly = type.Namespace;
+            UtilityMenuCfg.getItemText(micfg);
+            ctlx =(CostWebBrowser)ContentCtr.getWebContentCtl(micfg,false);
             ctlx.Idobj = valuePrimaryKey;
-            IActionTemplate X = DBFactory.CreateAction();
+            IActionTemplate iact = DBFactory.CreateAction();
             // temphash is shared and is cleared so that it holds only the single record being
             // opened.
             temphash.Clear();
             // Reloads a fresh copy from the database. The primary key must parse as an int, or
             // FormatException is thrown.
-            bom = X.Load(type, int.Parse(valuePrimaryKey));
+            bom = iact.Load(type, int.Parse(valuePrimaryKey));
             temphash.Add(valuePrimaryKey, bom);
-            ctlx.Iact = X;
+            ctlx.Iact = iact;
             ctlx.objhash = temphash;
             UtilityFaceForm.controlfrm = ctlx;
             UtilityFaceForm.IsSelectNew = true;
-            UtilityFaceForm.btnRaise(itemtest.itemname);
+            UtilityFaceForm.btnRaise(micfg.itemname);
             // Reloads this form after the editing view has been raised.
             btnupdate_Click(null, null);
         }
@@ -213,11 +212,11 @@ namespace Cost.BLL.frm
             gridx.FixedRows = 2;
             gridx.FixedColumns = 2;
             gridx.SelectionMode = GridSelectionMode.Column;
-            RectangleBorder complete = gridx.Selection.Border;
+            RectangleBorder border = gridx.Selection.Border;
             // Width 0 hides the selection border. The border is a copy, so it must be assigned
             // back for the change to apply.
-            complete.SetWidth(0);
-            gridx.Selection.Border = complete;
+            border.SetWidth(0);
+            gridx.Selection.Border = border;
             gridx.Selection.EnableMultiSelection = false;
         }
 
@@ -331,8 +330,7 @@ namespace Cost.BLL.frm
         }
         private void OrigingPnl()
         { 
-                CostPanel cpanel = findPanel(Parent);
-                cpanel.SetMsg(true, "信息版");
+                findPanel(Parent).SetMsg(true, "信息版");
         }
 
         private void btnhtml_Click(object sender, EventArgs e)
@@ -395,7 +393,7 @@ namespace Cost.BLL.frm
 
         private void FrmGridTwo_KeyUp(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13)
+            if (e.KeyValue == (int)Keys.Enter)
             {
                 SourceGrid.Position pos = this.grid2.Selection.ActivePosition;
             }
