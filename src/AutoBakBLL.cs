@@ -52,14 +52,14 @@ namespace Cost.BLL
             // files one file is deleted first, so the total stays at 5.
             if (amBU.maxcount > filecount)
             {
-                if (alreadbackup(newfiles, amBU.daybak))
+                if (canBackUpToday(newfiles, amBU.daybak))
                 {
                     UtilityFileOpt.BackUp(targetpath);
                 }
             }
             else if(amBU.maxcount == filecount)
             {
-                if (alreadbackup(newfiles, amBU.daybak))
+                if (canBackUpToday(newfiles, amBU.daybak))
                 {
                     File.Delete(Path.Combine(targetpath, newfiles[0]+_lpx));
                     UtilityFileOpt.BackUp(targetpath);
@@ -67,7 +67,7 @@ namespace Cost.BLL
             }
             else
             {
-                if (alreadbackup(newfiles, amBU.daybak))
+                if (canBackUpToday(newfiles, amBU.daybak))
                 {
                     // With more files than the limit, filecount - maxcount + 1 files are removed
                     // from the front: 7 files with maxcount 5 gives i = 2, so three files are
@@ -112,7 +112,7 @@ namespace Cost.BLL
         /// with the leading characters of the text after the last underscore, so a suffix shorter
         /// than the date string makes Substring throw.
         /// </summary>
-        private bool alreadbackup(string[] newfiles, int count)
+        private bool canBackUpToday(string[] newfiles, int count)
         {
             string nowdatestr = DateTime.Now.ToString("yy年MM月dd日");
             int totalfilecount = newfiles.Length;

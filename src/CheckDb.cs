@@ -24,10 +24,9 @@ namespace Cost.BLL
         public CheckDb()
         {
             IDbu = BsnsFactory.CreateDbu();
-            IDbu idbu = BsnsFactory.CreateDbu();
             // Keys are database names, and values are Dbu records read by GetVersion and the check
             // methods.
-            hstab = idbu.GetDbuHash();
+            hstab = BsnsFactory.CreateDbu().GetDbuHash();
         }
         /// <summary>
         /// 获取数据对应的版本号

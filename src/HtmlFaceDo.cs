@@ -15,20 +15,17 @@ namespace Cost.BLL
         public string GetHtml(MenuItemcfg mic)
         {
             IHtmlFace obj = BsnsFactory.CreateHtmlFace();
-            string div = obj.GetHtml(mic.face);
-            return div;
+            return obj.GetHtml(mic.face);
         }
         public string GetHtmlContent(MenuItemcfg mic)
         {
             IHtmlFace obj = BsnsFactory.CreateHtmlFace();
-            string div = obj.GetHtmlContent(mic.face);
-            return div;
+            return obj.GetHtmlContent(mic.face);
         }
         public string GetModelHtmlContent(string key)
         {
             IHtmlFace obj = BsnsFactory.CreateHtmlFace();
-            string div = obj.GetHtmlModelContent(key);
-            return div;
+            return obj.GetHtmlModelContent(key);
         }
     }
 }

@@ -127,20 +127,20 @@ namespace Cost.BLL
             
             if (folderBrowser.ShowDialog())
             {
-                string se = folderBrowser.FolderPath;
+                string savePath = folderBrowser.FolderPath;
                 // The template path is chosen folder\viewfrm.xls; an existing file is overwritten
                 // only after the user answers Yes.
-                se = Path.Combine(se, _micfg.viewfrm + wj);
-                if (File.Exists(se))
+                savePath = Path.Combine(savePath, _micfg.viewfrm + wj);
+                if (File.Exists(savePath))
                 {
-                    if (MessageBox.Show(se + "已经存在,是否覆盖", "提示", MessageBoxButtons.YesNo) == DialogResult.No)
+                    if (MessageBox.Show(savePath + "已经存在,是否覆盖", "提示", MessageBoxButtons.YesNo) == DialogResult.No)
                     {
                         return;
                     }
                 }
 
                 // FileMode.Create truncates an existing file before the template is written.
-                FileStream fs = new FileStream(se, FileMode.Create, FileAccess.Write);
+                FileStream fs = new FileStream(savePath, FileMode.Create, FileAccess.Write);
                 UtilityHtmlOrXmlFace.GetTemplate(_micfg.viewfrm, fs);
                
             }

@@ -9,7 +9,6 @@ using Cost.Model;
 using Cost.Factory;
 using Cost.IDAL;
 using Cost.Utility;
-using Cost.Model.FCTN;
 using Cost.Enum;
 namespace Cost.BLL
 {

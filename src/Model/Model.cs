@@ -109,7 +109,3 @@ namespace Cost.Model.Fctn
         public string pjif_name { get; set; }
     }
 }
-
-namespace Cost.Model.FCTN
-{
-}
